@@ -1,0 +1,13 @@
+using AlraFen.Interfaces;
+
+namespace WorkingWithWebview.Android
+{
+    public class BaseUrl_Android : IBaseUrl
+    {
+        public string Get()
+        {
+            // Base address for local web content bundled in the app's assets folder.
+            return "file:////android_asset/";
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace AlraFen.Interfaces
+{
+    /// <summary>
+    /// Supplies a platform-specific base location string to shared code.
+    /// </summary>
+    public interface IBaseUrl
+    { 
+        string Get(); 
+    }
+}
