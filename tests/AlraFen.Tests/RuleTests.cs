@@ -1,0 +1,28 @@
+using AlraFen.Enums;
+using AlraFen.ExtentionMethods;
+using Xunit;
+
+namespace AlraFen.Tests
+{
+    public class RuleTests
+    {
+        [Fact]
+        public void OrdinalSuffixTreatsTeensApart()
+        {
+            Assert.Equal("1st", 1.DisplayWithSuffix());
+            Assert.Equal("22nd", 22.DisplayWithSuffix());
+            Assert.Equal("103rd", 103.DisplayWithSuffix());
+            Assert.Equal("111th", 111.DisplayWithSuffix());
+            Assert.Equal("12th", 12.DisplayWithSuffix());
+        }
+
+        [Fact]
+        public void MenuEntriesRoundTripThroughTheirDescriptions()
+        {
+            Assert.Equal("Packing List", HambergerMenuEnum.PackingList.GetDescription());
+            Assert.True("Packing List".TryParseEnumFromDescription(out HambergerMenuEnum parsed));
+            Assert.Equal(HambergerMenuEnum.PackingList, parsed);
+            Assert.False("packing list".TryParseEnumFromDescription(out HambergerMenuEnum _));
+        }
+    }
+}
