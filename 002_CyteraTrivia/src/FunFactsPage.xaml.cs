@@ -5,7 +5,6 @@ using CyteraTrivia;
 using CyteraTrivia.ExtentionMethods;
 using CyteraTrivia.Facts;
 using CyteraTrivia.Facts.Models;
-using CyteraTrivia.HelperClasses;
 using CyteraTrivia.Models;
 using CyteraTrivia.Services;
 using Newtonsoft.Json;

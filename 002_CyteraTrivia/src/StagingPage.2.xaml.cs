@@ -3,13 +3,11 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Firebase.Database;
 using Firebase.Database.Query;
-using CyteraTrivia.Model;
 using CyteraTrivia.Services;
 using System.ComponentModel;
 using Syncfusion.SfProgressBar.XForms;
 using ProfanityFilter;
 using Syncfusion.SfNavigationDrawer.XForms;
-using CyteraTrivia.ViewModel;
 using Xamarin.Essentials;
 
 using Syncfusion.XForms.Buttons;
@@ -21,7 +19,6 @@ using Newtonsoft.Json.Linq;
 namespace CyteraTrivia
 {
     [DesignTimeVisible(false)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StagingPage : ContentPage
     {
         private Button myBackButton;
@@ -35,22 +32,6 @@ namespace CyteraTrivia
         private Label lblSecondNameAndScoreAllTime;
         private Label lblThirdNameAndScoreAllTime;
         private SfSegmentedControl GameModePicker;
-
-        public StagingPage()
-        {
-            InitializeComponent();
-
-            // The static flag makes the leaderboard recalculate only on the first construction of
-            // this page; later instances reuse what Battles already holds.
-            if (Battles.LeaderBoardLoaded == false)
-            { 
-                Battles.RecalculateLeaderBoard();
-            
-                // The flag is set right after the call starts, so a second page created meanwhile
-                // does not trigger another recalculation.
-                Battles.LeaderBoardLoaded = true;
-            }
-        }
 
         private void InitializeComponent()
         {
@@ -329,28 +310,6 @@ namespace CyteraTrivia
                 Content = content,
                 CustomView = placeholder
             };
-        }
-
-        private void Scoreboard_Tapped(object sender, EventArgs e)
-        {
-            // Both the caption and the scoreboard frame route here; the push is not awaited, so
-            // the handler returns before the modal page appears.
-            _ = Shell.Current.Navigation.PushModalAsync(new TopPlayersLeaderBoardPage());
-        }
-
-        private async void myBackButton_Clicked(object sender, EventArgs e)
-        {
-            // BannerLarge is checked first and wins if both flags are set; if neither is set, the
-            // button does nothing.
-            if (App.BannerLarge)
-            {
-                _ = Shell.Current.Navigation.PushModalAsync(new CyteraStartPage());
-            }
-            else if (App.BannerSmall)
-            {
-                _ = Shell.Current.Navigation.PushModalAsync(new CyteraTriviaPage());
-            }
-            
         }
     }
 }
