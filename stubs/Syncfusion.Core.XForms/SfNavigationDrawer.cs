@@ -1,0 +1,35 @@
+// Stand-in for Syncfusion's SfNavigationDrawer (Syncfusion.SfNavigationDrawer.XForms): a plain Forms Grid
+// showing ContentView, or, while the drawer is open, DrawerHeaderView and DrawerContentView. Not the real library.
+using Xamarin.Forms;
+
+namespace Syncfusion.SfNavigationDrawer.XForms
+{
+    public class SfNavigationDrawer : Grid
+    {
+        public static readonly BindableProperty IsOpenProperty = Prop("IsOpen", typeof(bool), false);
+        public static readonly BindableProperty ContentViewProperty = Prop("ContentView", typeof(View), null);
+        public static readonly BindableProperty DrawerHeaderViewProperty = Prop("DrawerHeaderView", typeof(View), null);
+        public static readonly BindableProperty DrawerContentViewProperty = Prop("DrawerContentView", typeof(View), null);
+
+        static BindableProperty Prop(string name, System.Type type, object def) =>
+            BindableProperty.Create(name, type, typeof(SfNavigationDrawer), def, propertyChanged: (b, o, n) => ((SfNavigationDrawer)b).Show());
+
+        public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }
+        public View ContentView { get => (View)GetValue(ContentViewProperty); set => SetValue(ContentViewProperty, value); }
+        public View DrawerHeaderView { get => (View)GetValue(DrawerHeaderViewProperty); set => SetValue(DrawerHeaderViewProperty, value); }
+        public View DrawerContentView { get => (View)GetValue(DrawerContentViewProperty); set => SetValue(DrawerContentViewProperty, value); }
+
+        public void ToggleDrawer() => IsOpen = !IsOpen;
+
+        void Show()
+        {
+            Children.Clear();
+            foreach (var view in IsOpen ? new[] { DrawerHeaderView, DrawerContentView } : new[] { ContentView })
+                if (view != null)
+                {
+                    Children.Add(view);
+                    SetRow(view, Children.Count - 1);
+                }
+        }
+    }
+}
