@@ -2,6 +2,8 @@ using AlraFen.Enums;
 using AlraFen.ExtentionMethods;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AlraFen.Tests
 {
     public class RuleTests
