@@ -241,7 +241,7 @@ namespace CyteraTrivia
         {
             if (!String.IsNullOrWhiteSpace(CurrentRound.CurrentQuestion.QuestionImage))
             {
-                questionImage.Source = ImageSource.FromResource("CyteraTrivia.Questions.Images." + CurrentRound.CurrentQuestion.QuestionImage + ".jpg", null);
+                questionImage.Source = ImageSource.FromResource("CyteraTrivia.Questions.Images." + CurrentRound.CurrentQuestion.QuestionImage + ".jpg", typeof(TelvarenThemePage));
                 questionImage.IsVisible = true;
             }
             else
