@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 
 namespace CyteraTrivia.Questions
 {
-    public class GeneralQuestions
+    public partial class MovieQuestions
     {
         /// <summary>
         /// Builds a new list on every get, so callers may reorder or edit it without affecting
@@ -19,6 +19,8 @@ namespace CyteraTrivia.Questions
                 {
                     new QuestionModel()
                     {
+                        Id = 1,
+                        CategoryString = "MovieQuestions",
                         // Each question holds four choices, and CorrectAnswer must match one
                         // choice's Name exactly, character for character, for a correct pick to be
                         // recognised.
@@ -46,6 +48,8 @@ namespace CyteraTrivia.Questions
                     },
                     new QuestionModel()
                     {
+                        Id = 2,
+                        CategoryString = "MovieQuestions",
                         Question = "Mickey Mouse might be Walt Cytera’s most well-known character, but who was his first creation?",
                         Choices = new ObservableCollection<Choice>
                         {
@@ -72,6 +76,8 @@ namespace CyteraTrivia.Questions
                     },
                     new QuestionModel()
                     {
+                        Id = 3,
+                        CategoryString = "MovieQuestions",
                         Question = "What does Epcot stand for?",
                         Choices = new ObservableCollection<Choice>
                         {

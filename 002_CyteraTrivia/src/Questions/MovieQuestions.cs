@@ -1,5 +1,3 @@
-using CyteraTrivia.Extensions;
-
 namespace CyteraTrivia.Questions
 {
     public partial class MovieQuestions
