@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AlraFen.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using AlraFen.ContentPageAdsAndUpgrade;
 using AlraFen.Models;
 using AlraFen.Services;
 using Microsoft.AppCenter;
@@ -13,9 +12,7 @@ using Newtonsoft.Json;
 using Xamarin.Forms.Xaml;
 using AlraFen.Enums;
 using Syncfusion.Licensing;
-using AlraFen.TabbedPage;
 using Microsoft.AppCenter.Push;
-using AlraFen.ContentPageEventPictures;
 using AlraFen.TabbedPagePackingList;
 
 namespace AlraFen

@@ -35,6 +35,8 @@ namespace AlraFen
             _pageLoad = true;
 
             InitializeComponent();
+            HamburgerMenuListView.GroupHeaderTemplate = CreateMenuHeadingTemplate();
+            HamburgerMenuListView.ItemTemplate = CreateMenuItemTemplate();
             // Each construction of the page starts its own midnight chain; nothing here stops it
             // when the page goes away.
             UpdateUIAtMidnight();
