@@ -17,7 +17,6 @@ using AlraFen.TabbedPagePackingList;
 
 namespace AlraFen
 {
-    [XamlFilePath("App.xaml")]
     public partial class App : Application
     {
         /// <summary>
