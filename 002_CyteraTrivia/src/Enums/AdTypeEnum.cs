@@ -10,6 +10,11 @@ namespace CyteraTrivia.Enums
         AddDevicePhoto = 3,
         PackingList = 4,
         None = 5, 
-        EndOfTriviaRound = 6
+        EndOfTriviaRound = 6,
+        WhichCyteraForKidsInterstitial = 7,
+        MickeyMouseQuotes = 8,
+        MickeyMouseTrivia = 9,
+        WhichCyteraForKids = 10,
+        CountdownInterstitial = 11
     }
 }

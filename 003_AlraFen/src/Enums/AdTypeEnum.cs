@@ -9,6 +9,11 @@ namespace AlraFen.Enums
         Photos = 2,
         AddDevicePhoto = 3,
         PackingList = 4,
-        None = 5
+        None = 5,
+        CountdownInterstitial = 6,
+        RewardedMain = 7,
+        RewardedGenie = 8,
+        RewardedMain1 = 9,
+        RewardedGenieNoOther = 10
     }
 }

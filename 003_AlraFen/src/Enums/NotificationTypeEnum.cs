@@ -10,6 +10,9 @@ namespace AlraFen.Enums
         BlogNews = 3,
         PushNews = 4,
         AppReleaseNews = 5,
-        FreeNotification = 6
+        FreeNotification = 6,
+        Countdown = 7,
+        CreateBlogPostNotifications = 8,
+        BlogPost = 9
     }
 }

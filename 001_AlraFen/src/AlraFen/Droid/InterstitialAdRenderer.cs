@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.InterstitialAdRenderer))]
 namespace AlraFen.Droid
 {
     /// <summary>

@@ -14,6 +14,7 @@ using CyteraTrivia.Enums;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.InterstitialAdRendererInAppTrivia))]
 namespace AlraFen.Droid
 {
     /// <summary>

@@ -14,6 +14,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Application = Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.RewardedAdRenderer))]
 namespace AlraFen.Droid
 {
     /// <summary>
@@ -180,7 +181,7 @@ namespace AlraFen.Droid
         {
             // The pre-launch test lab exposes this secure setting as "true". The comparison
             // ignores case and a null result counts as false.
-            var result = Settings.Secure.GetString(Application.Context.ContentResolver, "firebase.test.lab");
+            var result = Android.Provider.Settings.Secure.GetString(Application.Context.ContentResolver, "firebase.test.lab");
 
             return "true".Equals(result, StringComparison.OrdinalIgnoreCase);
         }

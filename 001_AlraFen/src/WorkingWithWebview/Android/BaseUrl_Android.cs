@@ -1,5 +1,6 @@
 using AlraFen.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WorkingWithWebview.Android.BaseUrl_Android))]
 namespace WorkingWithWebview.Android
 {
     public class BaseUrl_Android : IBaseUrl

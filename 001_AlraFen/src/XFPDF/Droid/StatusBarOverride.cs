@@ -2,6 +2,7 @@ using Android.Graphics;
 using AlraFen.Droid;
 using AlraFen.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(XFPDF.Droid.StatusBarOverride))]
 namespace XFPDF.Droid
 {
     /// <summary>

@@ -4,6 +4,7 @@ using Java.IO;
 using System.IO;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.DependencyServices.MediaService))]
 namespace AlraFen.Droid.DependencyServices
 {
 	public class MediaService : IMediaService

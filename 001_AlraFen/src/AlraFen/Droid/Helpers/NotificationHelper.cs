@@ -21,6 +21,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Application = Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.Helpers.NotificationHelper))]
 namespace AlraFen.Droid.Helpers
 {
 	/// <summary>
@@ -93,7 +94,7 @@ namespace AlraFen.Droid.Helpers
 			stackBuilder.AddNextIntent(moreInfoIntent);
 			// OneShot lets this pending intent fire once; the tap and the More Info action share
 			// it, so after one use the other no longer fires.
-			var viewPendingIntent = stackBuilder.GetPendingIntent(notificationId, (int)PendingIntentFlags.OneShot);
+			var viewPendingIntent = stackBuilder.GetPendingIntent(notificationId, PendingIntentFlags.OneShot);
 
 			builder.SetContentIntent(viewPendingIntent);
 
@@ -190,7 +191,7 @@ namespace AlraFen.Droid.Helpers
 			Android.App.TaskStackBuilder stackBuilder = Android.App.TaskStackBuilder.Create(Application.Context);
 			stackBuilder.AddParentStack(Java.Lang.Class.FromType(typeof(MainActivity)));
 			stackBuilder.AddNextIntent(moreInfoIntent);
-			var viewPendingIntent = stackBuilder.GetPendingIntent(notificationId, (int)PendingIntentFlags.OneShot);
+			var viewPendingIntent = stackBuilder.GetPendingIntent(notificationId, PendingIntentFlags.OneShot);
 
 			builder.SetContentIntent(viewPendingIntent);
 

@@ -58,7 +58,7 @@ namespace AlraFen.Droid.Renderers
 
             switch (element.Size)
             {
-                case AdBanner.Sizes.Banner:
+                case AdBanner.Sizes.Standardbanner:
                     adView.AdSize = AdSize.Banner;
                     break;
                 case AdBanner.Sizes.LargeBanner:
@@ -73,7 +73,7 @@ namespace AlraFen.Droid.Renderers
                 case AdBanner.Sizes.Leaderboard:
                     adView.AdSize = AdSize.Leaderboard;
                     break;
-                case AdBanner.Sizes.SmartBanner:
+                case AdBanner.Sizes.SmartBannerPortrait:
                     adView.AdSize = AdSize.SmartBanner;
                     break;
                 default:
@@ -159,7 +159,7 @@ namespace AlraFen.Droid.Renderers
 
             // Test Lab devices report this secure setting as "true"; on other devices it is
             // absent, and the comparison returns false.
-            string testLabSetting = Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, "firebase.test.lab");
+            string testLabSetting = Android.Provider.Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, "firebase.test.lab");
             return "true".Equals(testLabSetting, StringComparison.OrdinalIgnoreCase);
 
         }

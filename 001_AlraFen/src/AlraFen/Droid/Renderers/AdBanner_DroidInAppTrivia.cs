@@ -59,7 +59,7 @@ namespace AlraFen.Droid.Renderers
 
             switch (element.Size)
             {
-                case AdBannerTrivia.Sizes.Banner:
+                case AdBannerTrivia.Sizes.Standardbanner:
                     adView.AdSize = AdSize.Banner;
                     break;
                 case AdBannerTrivia.Sizes.LargeBanner:
@@ -74,7 +74,7 @@ namespace AlraFen.Droid.Renderers
                 case AdBannerTrivia.Sizes.Leaderboard:
                     adView.AdSize = AdSize.Leaderboard;
                     break;
-                case AdBannerTrivia.Sizes.SmartBanner:
+                case AdBannerTrivia.Sizes.SmartBannerPortrait:
                     adView.AdSize = AdSize.SmartBanner;
                     break;
                 default:
@@ -157,7 +157,7 @@ namespace AlraFen.Droid.Renderers
 
             // Test Lab devices report this secure setting as "true"; on other devices it is
             // absent, and the comparison returns false.
-            string testLabSetting = Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, "firebase.test.lab");
+            string testLabSetting = Android.Provider.Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, "firebase.test.lab");
             return "true".Equals(testLabSetting, StringComparison.OrdinalIgnoreCase);
         }
 

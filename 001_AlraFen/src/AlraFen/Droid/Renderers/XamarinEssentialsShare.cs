@@ -7,6 +7,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using AlraFen.Models;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.Renderers.XamarinEssentialsShare))]
 namespace AlraFen.Droid.Renderers
 {
     public class XamarinEssentialsShare : IXamarinEssentialsShare

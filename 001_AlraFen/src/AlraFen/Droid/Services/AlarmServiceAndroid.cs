@@ -24,6 +24,7 @@ using AndroidX.Core.App;
 using Xamarin.Forms;
 using AlraFen.Droid.BroadcastReceivers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.Services.AlarmServiceAndroid))]
 namespace AlraFen.Droid.Services
 {
     /// <summary>

@@ -2,7 +2,6 @@ using Android.App;
 using AlraFen.Droid.Helpers;
 using AlraFen.Models;
 using AlraFen.Services;
-using AlraFen.Views;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Crashes;
 using Microsoft.AppCenter.Analytics;
@@ -13,7 +12,6 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Essentials;
 using AlraFen.Interfaces;
 using Android.Content;
-using AlraFen.Droid.Interfaces;
 
 namespace AlraFen.Droid.Services
 

@@ -10,7 +10,6 @@ using Android.Widget;
 using AlraFen.Droid.Widgets;
 using System.Collections.Generic;
 using AlraFen.Droid.Helpers;
-using AlraFen.Droid.Activities;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -37,6 +36,7 @@ using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.Services.UpdateWidgetServiceAndroid))]
 namespace AlraFen.Droid.Services
 {
     public class UpdateWidgetServiceAndroid : Xamarin.Forms.Platform.Android.FormsAppCompatActivity, IUpdateWidget

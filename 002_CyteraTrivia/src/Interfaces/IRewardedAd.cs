@@ -1,0 +1,17 @@
+using System.Threading.Tasks;
+using CyteraTrivia.Enums;
+
+namespace CyteraTrivia.Interfaces
+{
+    /// <summary>
+    /// Platform contract for the trivia game's rewarded video ads; mirrors the interstitial
+    /// contract.
+    /// </summary>
+    public interface IRewardedAd
+    {
+        void InitializeRewardVideo(AdTypeEnum adType);
+        Task<bool> StartRewardedVideoAd();
+        bool IsLoaded { get; }
+        bool IsInUSA { get; }
+    }
+}
