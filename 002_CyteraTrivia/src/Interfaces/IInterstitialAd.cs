@@ -4,8 +4,8 @@ using CyteraTrivia.Enums;
 namespace CyteraTrivia.Interfaces
 {
     /// <summary>
-    /// Platform contract for the trivia game's full-screen ads; callers should check IsLoaded
-    /// before starting one.
+    /// Platform contract for the trivia's full-screen ads; callers should check IsLoaded before
+    /// starting one.
     /// </summary>
     public interface IInterstitialAd
     {

@@ -4,8 +4,7 @@ using CyteraTrivia.Enums;
 namespace CyteraTrivia.Interfaces
 {
     /// <summary>
-    /// Platform contract for the trivia game's rewarded video ads; mirrors the interstitial
-    /// contract.
+    /// Platform contract for the trivia's rewarded video ads; mirrors the interstitial contract.
     /// </summary>
     public interface IRewardedAd
     {
