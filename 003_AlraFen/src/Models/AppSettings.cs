@@ -565,6 +565,18 @@ namespace AlraFen.Models
                 AppSettingsService.SetBool(nameof(DebugDisregardBlogDate), value);
             }
         }
+        public static string BlogFeedUrl
+        {
+            get
+            {
+                var url = AppSettingsService.GetString(nameof(BlogFeedUrl));
+                return string.IsNullOrWhiteSpace(url) ? "https://www.tripplanner.example/feed" : url;
+            }
+            set
+            {
+                AppSettingsService.SetString(nameof(BlogFeedUrl), value);
+            }
+        }
 
         public static bool EnablePushNotifications
         {
