@@ -36,6 +36,7 @@ namespace AlraFen
             RenderNotificationName = renderNotificationName;
 
             InitializeComponent();
+            PhotoListview.ItemTemplate = LoadDataTemplate();
             BindingContext = new AppSettingsModel();
             PurchaseOverlayContentView.BindingContext = new AppSettingsModel();
             SetupSlideshowIntervalPicker();
