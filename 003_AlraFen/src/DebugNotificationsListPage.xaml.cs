@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json.Linq;
 

@@ -8,7 +8,7 @@ using Xamarin.Forms.Xaml;
 namespace AlraFen
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class DetailsListTabbedPage : TabbedPage
+    public partial class DetailsListTabbedPage : Xamarin.Forms.TabbedPage
     {
         /// <summary>
         /// Read only in OnAppearing, which runs on every appearance, so the insertions can repeat

@@ -9,7 +9,6 @@ using AlraFen.TabbedPagePackingList.Models;
 using AlraFen.TabbedPagePackingList.ViewCells;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static AlraFen.AppConstants.StringConstants;
 using static AlraFen.TabbedPagePackingList.PackingListService;
 
 namespace AlraFen.Services
