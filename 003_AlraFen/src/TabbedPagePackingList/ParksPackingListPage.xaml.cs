@@ -588,7 +588,7 @@ namespace AlraFen.TabbedPagePackingList
                 //if user wants they can contact the developer for a resolution
                 //This dialog box will appear when the droid user has an app installed that has alrafen+ purchased but they do not have a google account that has alrafen+ purchased
                 //Also for the ios user if they have signed out of their Store Account via Settings > iTunes & Store.
-                var responce = await DisplayPopUp.GeneralOkCancel(Content as AbsoluteLayout, "Purchase Not Found!", "We could not find your previous purchase would you like to contact the developer?", "Contact Developer", "No Thank You", okCancelStackOrientation: StackOrientation.Vertical);
+                var responce = await DisplayPopUp.GeneralOkCancel(Content as AbsoluteLayout, "Purchase Not Found!", "We could not find your previous purchase would you like to contact the developer?", "Contact Developer", "No Thank You", btnStackOrientation: StackOrientation.Vertical);
 
                 if (responce)
                 {

@@ -393,7 +393,7 @@ namespace AlraFen.TabbedPagePackingList
             }
 
             //do edit
-            PackingListService.EditPackingItem(group: currentGroup.GroupId, oldItemName: result.ItemNameToEdit, newItemName: result.EditedItemName);
+            PackingListService.EditPackingItem(groupId: currentGroup.GroupId, OldPackingItemName: result.ItemNameToEdit, NewPackingItemName: result.EditedItemName);
 
             Dictionary<string, string> properties = new Dictionary<string, string>()
             {
