@@ -77,7 +77,7 @@ namespace AlraFen
                 }
                 else
                 {
-                    await (MainPage as NavigationPage).PushAsync(new NotificationDetailsPage(null, favoriteID, isNotificationClick: true), true);
+                    await (MainPage as NavigationPage).PushAsync(new NotificationDetailsPage(null, favoriteID, comingFromNotification: true), true);
                 }
             });
 
@@ -135,7 +135,7 @@ namespace AlraFen
                 }
                 else
                 {
-                    MainPage = new NavigationPage(new NotificationDetailsPage(null, renderNotificationName, isNotificationClick: true));
+                    MainPage = new NavigationPage(new NotificationDetailsPage(null, renderNotificationName, comingFromNotification: true));
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace AlraFen
                         // the main thread.
                         MainThread.BeginInvokeOnMainThread(async () =>
                         {
-                            await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new NotificationDetailsPage(nD, isNotificationClick: false)), true);
+                            await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new NotificationDetailsPage(nD, comingFromNotification: false)), true);
                         });
                     }
                 };

@@ -300,7 +300,7 @@ namespace AlraFen
         }
 
         /// <summary>
-        /// Returns the disclaimer paragraph only for the AlraFenCyteraWorld app variant,
+        /// Returns the disclaimer paragraph only for the CountdownToTheMouse app variant,
         /// and never for the two reminders listed here.
         /// </summary>
         public string GetDisclamer()
@@ -311,7 +311,7 @@ namespace AlraFen
                 "ExciteOnlyOneDayLeft"
             };
 
-            if (showDisclamer.Contains(_notificationDetail.NameId) || AppSettings.CurrentAppNameEnum != CurrentAppNameEnum.AlraFenCyteraWorld)
+            if (showDisclamer.Contains(_notificationDetail.NameId) || AppSettings.CurrentAppNameEnum != AppNameEnum.CountdownToTheMouse)
             {
                 return string.Empty;
             }
