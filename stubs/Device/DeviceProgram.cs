@@ -1,0 +1,221 @@
+// Stand-in device program: starts the app's launcher activity on the stand-in Android device, prints the
+// phone's text screen and carries out the touch and system commands that ARCHITECTURE.md lists, read one
+// a line. Tests drive the same device through DeviceProgram's methods. Not a real program.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using Xamarin.Forms;
+
+namespace StandIn
+{
+    public static class DeviceProgram
+    {
+        const string Usage = "commands: tap TEXT | type NAME TEXT | pick NAME ITEM | date NAME YYYY-MM-DD | toggle NAME | back | answer BUTTON"
+            + " | notifications | open N | action N TITLE | alarms | fire | widgets | addwidget vertical|horizontal | boot | push TITLE | MESSAGE | gallery FILE | quit";
+
+        static List<string> notes = new List<string>();
+
+        sealed class Note : Exception
+        {
+            public Note(string message) : base(message) { }
+        }
+
+        /// <summary>Reads commands from standard input, one a line, printing the screen after the start and after each.</summary>
+        public static void Main(string[] args)
+        {
+            Console.WriteLine(Start());
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                if (line.Trim().Length == 0)
+                    continue;
+                Console.WriteLine("> " + line.Trim());
+                Console.WriteLine(Do(line));
+            }
+        }
+
+        /// <summary>Starts the app afresh (the launcher activity of AlraFen.Droid) on the calling thread, which becomes the main thread; returns the screen.</summary>
+        public static string Start()
+        {
+            Phone.Reset();
+            FormsDevice.Reset();
+            return Run(() => AndroidDevice.Launch(Assembly.Load("AlraFen.Droid")));
+        }
+
+        /// <summary>Carries out one command line, lets the work it starts settle and returns the screen.</summary>
+        public static string Do(string commandLine)
+        {
+            var line = commandLine.Trim();
+            var space = line.IndexOf(' ');
+            var verb = (space < 0 ? line : line.Substring(0, space)).ToLowerInvariant();
+            var arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+            switch (verb)
+            {
+                case "tap": return Run(() => Tap(arg));
+                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor, (e, text) => { if (e is Entry en) en.Text = text; else ((Editor)e).Text = text; }); });
+                case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => Pick((Picker)e, item)));
+                case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                case "toggle": return Run(() => WithName(arg, e => e is Switch || e is CheckBox, (e, _) => { if (e is Switch s) s.IsToggled = !s.IsToggled; else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked; }));
+                case "back": return Run(Back);
+                case "answer": return Run(() => { if (!FormsDevice.Answer(arg)) throw new Note("no dialog button: " + arg); });
+                case "notifications": return Run(() => notes.AddRange(AndroidDevice.Notifications()));
+                case "open": return Run(() => AndroidDevice.OpenNotification(int.Parse(arg)));
+                case "action":
+                    var parts = arg.Split(new[] { ' ' }, 2);
+                    return Run(() => AndroidDevice.NotificationAction(int.Parse(parts[0]), parts.Length > 1 ? parts[1] : ""));
+                case "alarms": return Run(() => notes.AddRange(AndroidDevice.Alarms()));
+                case "fire": return Run(AndroidDevice.FireAlarms);
+                case "widgets": return Run(() => notes.AddRange(AndroidDevice.Widgets()));
+                case "addwidget": return Run(() => AndroidDevice.AddWidget(arg));
+                case "boot": return Run(AndroidDevice.Boot);
+                case "push":
+                    var push = arg.Split(new[] { '|' }, 2);
+                    return Run(() => Hook("Microsoft.AppCenter.Push", push[0].Trim(), push.Length > 1 ? push[1].Trim() : ""));
+                case "gallery": return Run(() => Hook("Plugin.Media", arg));
+                case "quit": return "";
+                default: return Usage;
+            }
+        }
+
+        /// <summary>The screen as it is now.</summary>
+        public static string Screen() => Run(() => { });
+
+        static string Run(Action action)
+        {
+            notes = new List<string>();
+            Phone.Main.Enqueue(() =>
+            {
+                try { action(); }
+                catch (Note e) { notes.Add("? " + e.Message); }
+            });
+            var changed = true;
+            for (var i = 0; i < 20 && changed; i++)
+            {
+                Phone.Main.RunUntilIdle();
+                Phone.Main.Enqueue(() => changed = FormsDevice.Settle(App(out _)));
+                Phone.Main.RunUntilIdle();
+            }
+            var lines = new List<string>(notes) { Current().ToString() };
+            lines.AddRange(FormsDevice.DialogLines());
+            lines.AddRange(Phone.TakeShown());
+            return string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>The app shown by the top activity; heading says what shows instead when there is none.</summary>
+        static Application App(out string heading)
+        {
+            heading = null;
+            Android.App.Activity top;
+            try { top = AndroidDevice.TopActivity; }
+            catch (NotImplementedException) { return Application.Current; }
+            if (top == null)
+                heading = "(home screen)";
+            var app = FormsDevice.AppOf(top);
+            if (top != null && app == null)
+                heading = "[" + top.GetType().Name + "]";
+            return app;
+        }
+
+        static TextScreen Current() => new TextScreen(App(out var heading), heading);
+
+        static void Tap(string text)
+        {
+            text = text.Trim('[', ']', '*', '<', '>');
+            if (FormsDevice.Dialog != null)
+            {
+                if (!FormsDevice.Answer(text))
+                    throw new Note("no dialog button: " + text);
+                return;
+            }
+            var items = Current().Items.Where(i => i.Tap != null && !string.IsNullOrEmpty(i.Text)).ToList();
+            var hit = items.FirstOrDefault(i => string.Equals(i.Text.Trim(), text, StringComparison.OrdinalIgnoreCase))
+                ?? items.FirstOrDefault(i => i.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? throw new Note("nothing to tap: " + text);
+            hit.Tap();
+        }
+
+        static void Back()
+        {
+            if (FormsDevice.Dialog != null)
+                FormsDevice.Dismiss();
+            else
+                try { AndroidDevice.Back(); }
+                catch (NotImplementedException) { FormsDevice.Back(Application.Current); }
+        }
+
+        static void Pick(Picker picker, string item)
+        {
+            var index = picker.Items.ToList().FindIndex(i => string.Equals(i, item, StringComparison.OrdinalIgnoreCase));
+            if (index < 0)
+                index = picker.Items.ToList().FindIndex(i => i.IndexOf(item, StringComparison.OrdinalIgnoreCase) >= 0);
+            if (index < 0)
+                throw new Note("no item " + item + " in " + string.Join(", ", picker.Items));
+            picker.SelectedIndex = index;
+        }
+
+        /// <summary>Splits "NAME REST" where NAME (quoted, or the shortest run of words that resolves) names a wanted control; acts on it with REST.</summary>
+        static void WithName(string arg, Func<Element, bool> wanted, Action<Element, string> act)
+        {
+            var screen = Current();
+            if (arg.StartsWith("\"") && arg.IndexOf('"', 1) > 0)
+            {
+                var end = arg.IndexOf('"', 1);
+                act(Find(screen, arg.Substring(1, end - 1), wanted) ?? throw new Note("no control named " + arg.Substring(0, end + 1)), arg.Substring(end + 1).Trim());
+                return;
+            }
+            var words = arg.Split(' ');
+            for (var k = 1; k <= words.Length; k++)
+            {
+                var control = Find(screen, string.Join(" ", words.Take(k)), wanted);
+                if (control != null)
+                {
+                    act(control, string.Join(" ", words.Skip(k)));
+                    return;
+                }
+            }
+            throw new Note("no control named in: " + arg);
+        }
+
+        /// <summary>A visible wanted control: by x:Name (or inside the named container), placeholder, title or the name the
+        /// screen prints for it, else beside a label with that text.</summary>
+        static Element Find(TextScreen screen, string name, Func<Element, bool> wanted)
+        {
+            var controls = screen.Items.Select(i => i.Element).Where(e => e != null && wanted(e)).Distinct().ToList();
+            if (screen.Names.TryGetValue(name, out var named))
+            {
+                var inside = controls.FirstOrDefault(c => c == named || Ancestors(c).Contains(named));
+                if (inside != null)
+                    return inside;
+            }
+            var byText = controls.FirstOrDefault(c => string.Equals((c as Entry)?.Placeholder ?? (c as Editor)?.Placeholder ?? (c as Picker)?.Title, name, StringComparison.OrdinalIgnoreCase))
+                ?? screen.Items.Where(i => i.Line != null && i.Line.StartsWith(name + ":", StringComparison.OrdinalIgnoreCase)).Select(i => i.Element).FirstOrDefault(controls.Contains);
+            if (byText != null)
+                return byText;
+            var label = screen.Items.FindIndex(i => i.Element is Label && string.Equals(i.Text?.Trim(), name, StringComparison.OrdinalIgnoreCase));
+            if (label < 0)
+                return null;
+            return screen.Items.Skip(label).Select(i => i.Element).FirstOrDefault(controls.Contains)
+                ?? screen.Items.Take(label).Reverse().Select(i => i.Element).FirstOrDefault(controls.Contains);
+        }
+
+        static IEnumerable<Element> Ancestors(Element e)
+        {
+            for (var p = e.Parent; p != null; p = p.Parent)
+                yield return p;
+        }
+
+        /// <summary>Calls a stand-in library's device hook: its first public static method taking these strings.</summary>
+        static void Hook(string assembly, params string[] args)
+        {
+            Assembly library;
+            try { library = Assembly.Load(assembly); }
+            catch (Exception) { throw new Note("no " + assembly + " on the device"); }
+            var hook = library.GetExportedTypes().SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
+                .FirstOrDefault(m => !m.IsSpecialName && m.GetParameters().Length == args.Length && m.GetParameters().All(p => p.ParameterType == typeof(string)))
+                ?? throw new Note("no device hook in " + assembly);
+            hook.Invoke(null, args);
+        }
+    }
+}
