@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Xamarin.Forms;
 
 namespace StandIn
@@ -90,14 +91,24 @@ namespace StandIn
                 try { action(); }
                 catch (Note e) { notes.Add("? " + e.Message); }
             });
-            var changed = true;
-            for (var i = 0; i < 20 && changed; i++)
+            string screen = null, before;
+            var rounds = 0;
+            do
             {
-                Phone.Main.RunUntilIdle();
-                Phone.Main.Enqueue(() => changed = FormsDevice.Settle(App(out _)));
-                Phone.Main.RunUntilIdle();
+                // work started on other threads (a Task that starts an activity) may post to the main thread a little later
+                before = screen;
+                var changed = true;
+                for (var i = 0; i < 20 && changed; i++)
+                {
+                    Phone.Main.RunUntilIdle();
+                    Phone.Main.Enqueue(() => changed = FormsDevice.Settle(App(out _)));
+                    Phone.Main.RunUntilIdle();
+                }
+                screen = Current().ToString();
+                Thread.Sleep(30);
             }
-            var lines = new List<string>(notes) { Current().ToString() };
+            while (screen != before && ++rounds < 10);
+            var lines = new List<string>(notes) { screen };
             lines.AddRange(FormsDevice.DialogLines());
             lines.AddRange(Phone.TakeShown());
             return string.Join(Environment.NewLine, lines);

@@ -123,7 +123,7 @@ namespace StandIn
                             Add(null, span.Text, () => g.SendTapped(l), l);
                     return;
                 case Button b:
-                    Add("[" + b.Text + "]" + (b.IsEnabled ? "" : " (disabled)"), b.Text, tap, b);
+                    Add("[" + (b.Text ?? ImageName(b.ImageSource)) + "]" + (b.IsEnabled ? "" : " (disabled)"), b.Text ?? ImageName(b.ImageSource), tap, b);
                     return;
                 case ImageButton ib:
                     Add("[" + ImageName(ib.Source) + "]", null, tap, ib);
