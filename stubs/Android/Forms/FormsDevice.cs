@@ -71,17 +71,28 @@ namespace StandIn
         }
 
         /// <summary>Sends Disappearing to pages that left the screen and Appearing to those that came (enabling the
-        /// shown ones, so that their alerts are sent); true if any did.</summary>
+        /// app's pages, so that their alerts are sent); true if any did.</summary>
         public static bool Settle(Application app)
         {
             var now = ShownPages(app);
             var gone = shown.Where(p => !now.Contains(p)).Reverse().ToList();
             var come = now.Where(p => !shown.Contains(p)).ToList();
             shown = now;
-            now.ForEach(p => p.IsPlatformEnabled = true);
+            foreach (var root in new[] { app?.MainPage }.Concat(app?.NavigationProxy.ModalStack ?? new Page[0]))
+                Enable(root);
             gone.ForEach(p => p.SendDisappearing());
             come.ForEach(p => p.SendAppearing());
             return gone.Count + come.Count > 0;
+        }
+
+        // pages with a renderer on a phone: all in the navigation stacks, tabs and modal stack
+        static void Enable(Page page)
+        {
+            if (page == null)
+                return;
+            page.IsPlatformEnabled = true;
+            foreach (var child in page.LogicalChildren.OfType<Page>())
+                Enable(child);
         }
 
         /// <summary>The Forms back key: the top modal page (else the main page) gets it; false if nothing handled it.</summary>

@@ -16,7 +16,7 @@ namespace Xamarin.Forms
         /// <summary>The activity that called Init last.</summary>
         public static Context Context { get; private set; }
 
-        public static bool IsInitialized { get; private set; }
+        static bool initialized;
 
         /// <summary>Sets Device.PlatformServices to the stand-in device's services.</summary>
         public static void Init(Context activity, Bundle bundle)
@@ -25,9 +25,9 @@ namespace Xamarin.Forms
             Device.PlatformServices = new PlatformServices();
             Device.Info = new ScreenInfo();
             Device.SetIdiom(TargetIdiom.Phone);
-            if (IsInitialized)
+            if (initialized)
                 return;
-            IsInitialized = true;
+            initialized = true;
             // the app's assemblies, so that their [assembly: Dependency] and [assembly: ExportRenderer] are found
             foreach (var name in activity.GetType().Assembly.GetReferencedAssemblies())
                 try { System.Reflection.Assembly.Load(name); } catch (Exception) { }

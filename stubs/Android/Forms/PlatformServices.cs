@@ -96,6 +96,7 @@ namespace Xamarin.Forms.Platform.Android
 
     class ScreenInfo : DeviceInfo
     {
+        public ScreenInfo() { CurrentOrientation = DeviceOrientation.Portrait; }
         public override Size PixelScreenSize => new Size(1080, 1920);
         public override Size ScaledScreenSize => new Size(1080 / ScalingFactor, 1920 / ScalingFactor);
         public override double ScalingFactor => 2.625;
