@@ -73,8 +73,8 @@ namespace StandIn
                 case "boot": return Run(AndroidDevice.Boot);
                 case "push":
                     var push = arg.Split(new[] { '|' }, 2);
-                    return Run(() => Hook("Microsoft.AppCenter.Push", push[0].Trim(), push.Length > 1 ? push[1].Trim() : ""));
-                case "gallery": return Run(() => Hook("Plugin.Media", arg));
+                    return Run(() => Hook("Microsoft.AppCenter.Push.Push, Microsoft.AppCenter", "Deliver", push[0].Trim(), push.Length > 1 ? push[1].Trim() : "", null));
+                case "gallery": return Run(() => Hook("Plugin.Media.CrossMedia, Plugin.Media", "NextPickedFile", arg));
                 case "quit": return "";
                 default: return Usage;
             }
@@ -217,16 +217,17 @@ namespace StandIn
                 yield return p;
         }
 
-        /// <summary>Calls a stand-in library's device hook: its first public static method taking these strings.</summary>
-        static void Hook(string assembly, params string[] args)
+        /// <summary>Calls a stand-in library's device hook (a static method, or sets a static property).</summary>
+        static void Hook(string typeName, string member, params object[] args)
         {
-            Assembly library;
-            try { library = Assembly.Load(assembly); }
-            catch (Exception) { throw new Note("no " + assembly + " on the device"); }
-            var hook = library.GetExportedTypes().SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
-                .FirstOrDefault(m => !m.IsSpecialName && m.GetParameters().Length == args.Length && m.GetParameters().All(p => p.ParameterType == typeof(string)))
-                ?? throw new Note("no device hook in " + assembly);
-            hook.Invoke(null, args);
+            Type type;
+            try { type = Type.GetType(typeName, true); }
+            catch (Exception) { throw new Note("no " + typeName + " on the device"); }
+            var property = type.GetProperty(member);
+            if (property != null)
+                property.SetValue(null, args[0]);
+            else
+                type.GetMethod(member).Invoke(null, args);
         }
     }
 }
