@@ -42,6 +42,7 @@ namespace StandIn
         {
             Phone.Reset();
             FormsDevice.Reset();
+            typeof(AndroidDevice).GetMethod("Reset")?.Invoke(null, null); // the Android part's device state, where it has a Reset
             return Run(() => AndroidDevice.Launch(Assembly.Load("AlraFen.Droid")));
         }
 

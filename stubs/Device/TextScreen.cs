@@ -118,6 +118,13 @@ namespace StandIn
                         : l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
                     if (!string.IsNullOrEmpty(text))
                         Add(text, null, tap, l);
+                    // links a renderer put on its native text view (Linkify): tapping one opens its address
+                    if (native?.GetType().GetProperty("Links")?.GetValue(native) is IEnumerable links)
+                        foreach (dynamic link in links)
+                        {
+                            string url = link.Item2;
+                            Add(null, (string)link.Item1, () => Phone.Show("opened " + url), l);
+                        }
                     foreach (var span in l.FormattedText?.Spans ?? Enumerable.Empty<Span>())
                         foreach (var g in span.GestureRecognizers.OfType<TapGestureRecognizer>())
                             Add(null, span.Text, () => g.SendTapped(l), l);
