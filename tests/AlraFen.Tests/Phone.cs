@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using StandIn;
+
+namespace AlraFen.Tests
+{
+    /// <summary>The stand-in device for a test: a fresh device folder, then the app started from its launcher.</summary>
+    static class TestPhone
+    {
+        /// <summary>Starts the app on a fresh device; returns the first screen.</summary>
+        public static string Start()
+        {
+            UseFreshFolder();
+            return DeviceProgram.Start();
+        }
+
+        /// <summary>A fresh device folder, for tests that call the app's code without starting it.</summary>
+        public static void UseFreshFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "alrafen-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("ALRAFEN_DEVICE_DIR", folder);
+            StandIn.Phone.Reset();
+        }
+
+        /// <summary>Carries out one device command; returns the screen after it.</summary>
+        public static string Do(string command) => DeviceProgram.Do(command);
+
+        /// <summary>The app started again on the same device folder (what was saved stays).</summary>
+        public static string Restart() => DeviceProgram.Start();
+    }
+}
