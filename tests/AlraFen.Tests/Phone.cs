@@ -20,6 +20,8 @@ namespace AlraFen.Tests
             var folder = Path.Combine(Path.GetTempPath(), "alrafen-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("ALRAFEN_DEVICE_DIR", folder);
             StandIn.Phone.Reset();
+            // no test reaches outside this machine: the blog feed points at a closed loopback port unless a test serves one
+            AlraFen.Models.AppSettings.BlogFeedUrl = "http://127.0.0.1:9/feed";
         }
 
         /// <summary>Carries out one device command; returns the screen after it.</summary>
