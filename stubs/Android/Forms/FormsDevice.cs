@@ -30,12 +30,17 @@ namespace StandIn
             MessagingCenter.Subscribe<Page, AlertArguments>(listener, Page.AlertSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(listener, Page.ActionSheetSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, PromptArguments>(listener, Page.PromptSignalName, (p, a) => { dialogs.Add(a); promptText = a.InitialValue; });
-            Phone.Main.WaitingForUser = () => Dialog != null;
+            // the apps' own popups over a shown page (views with ClassId DisplayPopUp) wait on the user too, once shown and their animations done
+            Phone.Main.WaitingForUser = () => Dialog != null || (!FastTicker.Running && ShownPages(Application.Current).OfType<ContentPage>()
+                .Any(p => p.Content is AbsoluteLayout a && a.Children.Any(c => c.ClassId == "DisplayPopUp" && c.IsVisible && (c as ContentView)?.Content is VisualElement v && v.IsVisible && v.Opacity > 0)));
         }
+
+        internal static int Runs;
 
         /// <summary>Forgets dialogs, shown pages and the current application (a fresh start).</summary>
         public static void Reset()
         {
+            Runs++;
             dialogs.Clear();
             shown.Clear();
             promptText = null;

@@ -68,9 +68,10 @@ namespace Xamarin.Forms.Platform.Android
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
+            var run = FormsDevice.Runs; // a fresh start of the app ends the timers of the one before
             timer = new Timer(_ => Phone.Main.Enqueue(() =>
             {
-                if (callback())
+                if (run == FormsDevice.Runs && callback())
                     timer.Change(interval, Timeout.InfiniteTimeSpan);
                 else
                     timer.Dispose();
@@ -90,8 +91,9 @@ namespace Xamarin.Forms.Platform.Android
     class FastTicker : Ticker
     {
         Timer timer;
-        protected override void EnableTimer() => timer = new Timer(_ => Phone.Main.Enqueue(() => SendSignals(1000)), null, 10, 10);
-        protected override void DisableTimer() => timer?.Dispose();
+        internal static bool Running;
+        protected override void EnableTimer() { Running = true; timer = new Timer(_ => Phone.Main.Enqueue(() => SendSignals(1000)), null, 10, 10); }
+        protected override void DisableTimer() { Running = false; timer?.Dispose(); }
     }
 
     class ScreenInfo : DeviceInfo
