@@ -56,7 +56,7 @@ namespace StandIn
             switch (verb)
             {
                 case "tap": return Run(() => Tap(arg));
-                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor, (e, text) => { if (e is Entry en) en.Text = text; else ((Editor)e).Text = text; }); });
+                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor, (e, text) => { Focus(e, true); if (e is Entry en) en.Text = text; else ((Editor)e).Text = text; Focus(e, false); }); });
                 case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => Pick((Picker)e, item)));
                 case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                 case "toggle": return Run(() => WithName(arg, e => e is Switch || e is CheckBox, (e, _) => { if (e is Switch s) s.IsToggled = !s.IsToggled; else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked; }));
@@ -217,6 +217,10 @@ namespace StandIn
             for (var p = e.Parent; p != null; p = p.Parent)
                 yield return p;
         }
+
+        /// <summary>Typing focuses the control and closing the keyboard unfocuses it (Focused and Unfocused are raised).</summary>
+        static void Focus(Element e, bool on) =>
+            ((IElementController)e).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, on);
 
         /// <summary>Calls a stand-in library's device hook (a static method, or sets a static property).</summary>
         static void Hook(string typeName, string member, params object[] args)

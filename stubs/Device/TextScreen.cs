@@ -150,6 +150,9 @@ namespace StandIn
                 case CheckBox cb:
                     Add(NameOr(cb, null) + ": " + (cb.IsChecked ? "on" : "off"), null, tap, cb);
                     return;
+                case RadioButton rb:
+                    Add("(" + (rb.IsChecked ? "*" : " ") + ") " + rb.Content, rb.Content?.ToString(), rb.IsEnabled ? () => rb.IsChecked = true : (Action)null, rb);
+                    return;
                 case Picker pk:
                     Add(NameOr(pk, pk.Title) + ": " + (pk.SelectedIndex >= 0 && pk.SelectedIndex < pk.Items.Count ? pk.Items[pk.SelectedIndex] : ""), null, tap, pk);
                     return;
