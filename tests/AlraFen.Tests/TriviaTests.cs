@@ -17,14 +17,12 @@ namespace AlraFen.Tests
     public class TriviaTests
     {
         /// <summary>The app started, the Trivia tile tapped, the welcome message closed and the drawer it opens closed by its Email Developer entry.</summary>
-        static string OpenTrivia()
+        static void OpenTrivia()
         {
             TestPhone.Start();
             Assert.Contains("Message From The Developer", TestPhone.Do("tap Trivia"));
             TestPhone.Do("tap Close");
-            var screen = TestPhone.Do("tap Email Developer");
-            Assert.Contains("Choose A Category", screen);
-            return screen;
+            Assert.Contains("Choose A Category", TestPhone.Do("tap Email Developer"));
         }
 
         static TelvarenThemePage Round => FormsDevice.ShownPages(Application.Current).OfType<TelvarenThemePage>().Single();
