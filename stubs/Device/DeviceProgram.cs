@@ -57,7 +57,7 @@ namespace StandIn
             {
                 case "tap": return Run(() => Tap(arg));
                 case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor, (e, text) => { if (e is Entry en) en.Text = text; else ((Editor)e).Text = text; }); });
-                case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => Pick((Picker)e, item)));
+                case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => InDialog((Picker)e, () => Pick((Picker)e, item))));
                 case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => InDialog((DatePicker)e, () => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture))));
                 case "toggle": return Run(() => WithName(arg, e => e is Switch || e is CheckBox, (e, _) => { if (e is Switch s) s.IsToggled = !s.IsToggled; else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked; }));
                 case "back": return Run(Back);
