@@ -130,7 +130,9 @@ namespace StandIn
                             Add(null, span.Text, () => g.SendTapped(l), l);
                     return;
                 case Button b:
-                    Add("[" + (b.Text ?? ImageName(b.ImageSource)) + "]" + (b.IsEnabled ? "" : " (disabled)"), b.Text ?? ImageName(b.ImageSource), tap, b);
+                    // a button with neither text nor image shows as its colour (a colour swatch)
+                    var face = b.Text ?? (b.ImageSource == null && b.BackgroundColor != Color.Default ? b.BackgroundColor.ToHex().Remove(1, 2).ToLowerInvariant() : ImageName(b.ImageSource));
+                    Add("[" + face + "]" + (b.IsEnabled ? "" : " (disabled)"), face, tap, b);
                     return;
                 case ImageButton ib:
                     Add("[" + ImageName(ib.Source) + "]", null, tap, ib);
