@@ -176,6 +176,8 @@ namespace StandIn
                     ItemsRows(iv, tap);
                     return;
             }
+            if (native?.GetType().GetProperty("ShowsAd")?.GetValue(native) is bool ad) // an ad view: the ad, or the blank it leaves
+                Add(ad ? "(ad banner)" : "(ad banner: no ad)", null, tap, e);
             var start = Items.Count;
             IEnumerable<Element> children = e.LogicalChildren;
             if (e is Grid)
