@@ -22,6 +22,7 @@ namespace AlraFen.Tests
         {
             TestPhone.UseFreshFolder();
             AppSettings.FirstTimeUseQuestionsAnswered = true;
+            AppSettings.DepartureDate = DateTime.Today.AddDays(200); // far enough out that no notification is past due
             return TestPhone.Restart();
         }
 

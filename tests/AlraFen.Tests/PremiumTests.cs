@@ -103,6 +103,8 @@ namespace AlraFen.Tests
             Assert.Contains("(ad banner: no ad)", TestPhone.Do("tap Planning Resources"));
             TestPhone.Do("back");
             TestPhone.Do("tap Trivia");
+            TestPhone.Do("tap Close"); // the developer's welcome message, then the game's menu drawer
+            TestPhone.Do("tap Email Developer");
             Assert.Contains("(ad banner: no ad)", TestPhone.Do("tap Cytera World Parks")); // AdBannerTrivia
         }
 
