@@ -19,6 +19,7 @@ namespace StandIn
         static readonly object listener = new object();
         static readonly List<object> dialogs = new List<object>();
         static readonly ConditionalWeakTable<VisualElement, object> renderers = new ConditionalWeakTable<VisualElement, object>();
+        static readonly ConditionalWeakTable<ScrollView, object> scrollViews = new ConditionalWeakTable<ScrollView, object>();
         static List<Page> shown = new List<Page>();
         static string promptText;
 
@@ -81,9 +82,22 @@ namespace StandIn
             shown = now;
             foreach (var root in new[] { app?.MainPage }.Concat(app?.NavigationProxy.ModalStack ?? new Page[0]))
                 Enable(root);
+            now.ForEach(ScrollAtOnce);
             gone.ForEach(p => p.SendDisappearing());
             come.ForEach(p => p.SendAppearing());
             return gone.Count + come.Count > 0;
+        }
+
+        // the phone's scroll views scroll at once when asked, so ScrollToAsync completes
+        static void ScrollAtOnce(Element e)
+        {
+            if (e is ScrollView sv && !scrollViews.TryGetValue(sv, out _))
+            {
+                scrollViews.Add(sv, null);
+                sv.ScrollToRequested += (s, a) => ((IScrollViewController)sv).SendScrollFinished();
+            }
+            foreach (var child in ((IElementController)e).LogicalChildren)
+                ScrollAtOnce(child);
         }
 
         // pages with a renderer on a phone: all in the navigation stacks, tabs and modal stack
