@@ -185,8 +185,16 @@ namespace StandIn
             if (tap == null && ownTaps.Count > 0)
                 foreach (var item in Items.Skip(start).Where(i => i.Tap == null && i.Line != null))
                     item.Tap = ownTaps[0];
-            if (own != null)
-                Add(null, string.Join(" ", Items.Skip(start).Where(i => i.Line != null).Select(i => i.Text)), own, e);
+            var shown = Items.Skip(start).Where(i => i.Line != null).Select(i => i.Text).ToList();
+            if (own != null && shown.Count == 0 && e is VisualElement swatch && swatch.BackgroundColor != Color.Default)
+            {
+                // a tappable colour swatch: shown and tapped by its colour
+                var c = swatch.BackgroundColor;
+                var hex = string.Format("#{0:x2}{1:x2}{2:x2}", (int)Math.Round(c.R * 255), (int)Math.Round(c.G * 255), (int)Math.Round(c.B * 255));
+                Add("<" + hex + ">", hex, own, e);
+            }
+            else if (own != null)
+                Add(null, string.Join(" ", shown), own, e);
         }
 
         /// <summary>A cell or item view as one printed line "- a | b", its parts still tappable.</summary>
