@@ -56,9 +56,9 @@ namespace StandIn
             switch (verb)
             {
                 case "tap": return Run(() => Tap(arg));
-                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor, (e, text) => { if (e is Entry en) en.Text = text; else ((Editor)e).Text = text; }); });
+                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor || e is TimePicker, (e, text) => { if (e is Entry en) en.Text = text; else if (e is TimePicker tp) InDialog(tp, () => tp.Time = TimeSpan.ParseExact(text, "hh\\:mm", CultureInfo.InvariantCulture)); else ((Editor)e).Text = text; }); });
                 case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => Pick((Picker)e, item)));
-                case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => InDialog(e, () => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture))));
                 case "toggle": return Run(() => WithName(arg, e => e is Switch || e is CheckBox, (e, _) => { if (e is Switch s) s.IsToggled = !s.IsToggled; else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked; }));
                 case "back": return Run(Back);
                 case "answer": return Run(() => { if (!FormsDevice.Answer(arg)) throw new Note("no dialog button: " + arg); });
@@ -155,6 +155,14 @@ namespace StandIn
             else
                 try { AndroidDevice.Back(); }
                 catch (NotImplementedException) { FormsDevice.Back(Application.Current); }
+        }
+
+        /// <summary>A picker's dialog (a time picker's in its keyboard mode): the picker takes the focus, the value is set and the focus goes back.</summary>
+        static void InDialog(Element picker, Action set)
+        {
+            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            set();
+            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
         }
 
         static void Pick(Picker picker, string item)
