@@ -13,6 +13,7 @@ using Xamarin.Essentials;
 using AlraFen.Interfaces;
 using Android.Content;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.Services.SettingsServiceAndroid))]
 namespace AlraFen.Droid.Services
 
 {
@@ -21,7 +22,7 @@ namespace AlraFen.Droid.Services
     /// Each value has its own "&lt;Name&gt;Converted" marker, so a value is moved at most once even
     /// across several attempts.
     /// </summary>
-    public class SettingsServiceAndroid : FormsAppCompatActivity
+    public class SettingsServiceAndroid : FormsAppCompatActivity, ISettingsService
 
     {
 
@@ -443,6 +444,37 @@ namespace AlraFen.Droid.Services
             // A missing key reads as "", so an unset legacy string is moved as empty text rather
             // than null.
             return Android.App.Application.Context.GetSharedPreferences("PREFERENCE_NAME", Android.Content.FileCreationMode.Private).GetString(propertyName, "");
+        }
+
+        #endregion
+
+        #region "ISettingsService" //the app's settings, kept by AppSettingsService
+
+        public void SetNotificationDelivered(string name, bool value) => NotificationAppService.SetNotificationDelivered(name, value);
+        bool ISettingsService.GetNotificationDelivered(string name) => NotificationAppService.GetNotificationDelivered(name);
+        public void SetFriendlyReminderDelivered(string name, bool value) => AppSettingsService.SetBool("FriendlyReminderDelivered" + name, value);
+        bool ISettingsService.GetFriendlyReminderDelivered(string name) => AppSettingsService.GetBool("FriendlyReminderDelivered" + name);
+        bool ISettingsService.GetBoolProperty(string propertyName) => AppSettingsService.GetBool(propertyName);
+        DateTime ISettingsService.GetDateTimeProperty(string propertyName) => AppSettingsService.GetDateTime(propertyName);
+        TimeSpan ISettingsService.GetTimeSpanProperty(string propertyName) => AppSettingsService.GetTimeSpan(propertyName);
+        string ISettingsService.GetStringProperty(string propertyName) => AppSettingsService.GetString(propertyName);
+        public void SetBoolProperty(string propertyName, bool value) => AppSettingsService.SetBool(propertyName, value);
+        public void SetDateTimeProperty(string propertyName, DateTime value) => AppSettingsService.SetDateTime(propertyName, value);
+        public void SetStringProperty(string propertyName, string value) => AppSettingsService.SetString(propertyName, value);
+        public void SetTimeSpanProperty(string propertyName, TimeSpan value) => AppSettingsService.SetTimeSpan(propertyName, value);
+        public void ResetNotifications() => NotificationHelper.ResetNotifications();
+        public void RecalcAndSetDaysLeftStringAtMidnight() => new AlarmServiceAndroid().SetAlarmRecalcAndSetDaysLeftStringAtMidnight();
+        public void StartNotificationService() => NotificationHelper.SetNotificationAndDaysLeftAlarms();
+        public int GetAndroidVersion() => (int)Android.OS.Build.VERSION.SdkInt;
+        public void SendDebugNotificationNow(string nameId) => NotificationHelper.DebugBuildAndSendNotification(nameId);
+
+        public void CheckForNotificationsNow()
+        {
+            var notification = NotificationAppService.CheckForNotificationsNow(out var blogPostNotification);
+            if (notification != null)
+                NotificationHelper.BuildAndSendNotification(notification);
+            if (blogPostNotification != null)
+                NotificationHelper.BuildAndSendNotification(blogPostNotification);
         }
 
         #endregion
