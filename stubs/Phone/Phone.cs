@@ -73,6 +73,8 @@ namespace StandIn
         readonly Queue<Action> queue = new Queue<Action>();
         int pending;
         Thread thread;
+        readonly Stopwatch sinceOutside = Stopwatch.StartNew(); // since work last came from another thread (a timer, a task, an await)
+        const int QuietMs = 3000; // async work with nothing coming for this long waits on the user (an in-page popup)
 
         /// <summary>When true, unfinished async work is waiting on the user (an open alert), so the loop is idle.</summary>
         public Func<bool> WaitingForUser { get; set; } = () => false;
@@ -100,6 +102,8 @@ namespace StandIn
 
         public void Enqueue(Action action)
         {
+            if (!IsMainThread)
+                sinceOutside.Restart();
             lock (queue)
             {
                 queue.Enqueue(action);
@@ -125,7 +129,7 @@ namespace StandIn
                 lock (queue)
                 {
                     if (queue.Count > 0) next = queue.Dequeue();
-                    else if (pending <= 0 || WaitingForUser()) break;
+                    else if (pending <= 0 || WaitingForUser() || sinceOutside.ElapsedMilliseconds > QuietMs) break;
                     else Monitor.Wait(queue, 20);
                 }
                 if (next == null) continue;
