@@ -116,8 +116,9 @@ namespace StandIn
                 case Label l:
                     var text = !string.IsNullOrEmpty(nativeText) ? nativeText
                         : l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
+                    var spanTaps = l.FormattedText?.Spans.SelectMany(s => s.GestureRecognizers.OfType<TapGestureRecognizer>()).ToList();
                     if (!string.IsNullOrEmpty(text))
-                        Add(text, null, tap, l);
+                        Add(text, null, tap ?? (spanTaps?.Count == 1 ? () => spanTaps[0].SendTapped(l) : (Action)null), l); // a tap on the text reaches its one link
                     // links a renderer put on its native text view (Linkify): tapping one opens its address
                     if (native?.GetType().GetProperty("Links")?.GetValue(native) is IEnumerable links)
                         foreach (dynamic link in links)
