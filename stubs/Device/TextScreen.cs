@@ -121,8 +121,9 @@ namespace StandIn
                 case Label l:
                     var text = !string.IsNullOrEmpty(nativeText) ? nativeText
                         : l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
+                    var spanTaps = l.FormattedText?.Spans.SelectMany(s => s.GestureRecognizers.OfType<TapGestureRecognizer>()).ToList();
                     if (!string.IsNullOrEmpty(text))
-                        Add(text, null, tap, l);
+                        Add(text, null, tap ?? (spanTaps?.Count == 1 ? () => spanTaps[0].SendTapped(l) : (Action)null), l); // a tap on the text reaches its one link
                     // links a renderer put on its native text view (Linkify): tapping one opens its address
                     if (native?.GetType().GetProperty("Links")?.GetValue(native) is IEnumerable links)
                         foreach (dynamic link in links)
@@ -197,8 +198,16 @@ namespace StandIn
             if (tap == null && ownTaps.Count > 0)
                 foreach (var item in Items.Skip(start).Where(i => i.Tap == null && i.Line != null))
                     item.Tap = ownTaps[0];
-            if (own != null)
-                Add(null, string.Join(" ", Items.Skip(start).Where(i => i.Line != null).Select(i => i.Text)), own, e);
+            var shown = Items.Skip(start).Where(i => i.Line != null).Select(i => i.Text).ToList();
+            if (own != null && shown.Count == 0 && e is VisualElement swatch && swatch.BackgroundColor != Color.Default)
+            {
+                // a tappable colour swatch: shown and tapped by its colour
+                var c = swatch.BackgroundColor;
+                var hex = string.Format("#{0:x2}{1:x2}{2:x2}", (int)Math.Round(c.R * 255), (int)Math.Round(c.G * 255), (int)Math.Round(c.B * 255));
+                Add("<" + hex + ">", hex, own, e);
+            }
+            else if (own != null)
+                Add(null, string.Join(" ", shown), own, e);
         }
 
         /// <summary>A cell or item view as one printed line "- a | b", its parts still tappable.</summary>
