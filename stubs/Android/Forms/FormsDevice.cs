@@ -30,7 +30,7 @@ namespace StandIn
             MessagingCenter.Subscribe<Page, AlertArguments>(listener, Page.AlertSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(listener, Page.ActionSheetSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, PromptArguments>(listener, Page.PromptSignalName, (p, a) => { dialogs.Add(a); promptText = a.InitialValue; });
-            Phone.Main.WaitingForUser = () => Dialog != null;
+            Phone.Main.WaitingForUser = () => Dialog != null || PopUp(Application.Current) != null;
         }
 
         /// <summary>Forgets dialogs, shown pages and the current application (a fresh start).</summary>
@@ -82,9 +82,15 @@ namespace StandIn
             foreach (var root in new[] { app?.MainPage }.Concat(app?.NavigationProxy.ModalStack ?? new Page[0]))
                 Enable(root);
             gone.ForEach(p => p.SendDisappearing());
+            come.ForEach(p => p.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize))); // the phone lays out what it shows
             come.ForEach(p => p.SendAppearing());
             return gone.Count + come.Count > 0;
         }
+
+        /// <summary>The top overlay that the app marks as its own popup (ClassId "DisplayPopUp") on a shown page, or null;
+        /// while one is open the app waits on the user.</summary>
+        public static View PopUp(Application app) => ShownPages(app).OfType<ContentPage>()
+            .SelectMany(p => (p.Content as Layout<View>)?.Children ?? Enumerable.Empty<View>()).LastOrDefault(c => c.ClassId == "DisplayPopUp");
 
         // pages with a renderer on a phone: all in the navigation stacks, tabs and modal stack
         static void Enable(Page page)
@@ -92,6 +98,8 @@ namespace StandIn
             if (page == null)
                 return;
             page.IsPlatformEnabled = true;
+            foreach (var view in page.Descendants().OfType<View>())
+                view.IsPlatformEnabled = true;
             foreach (var child in page.LogicalChildren.OfType<Page>())
                 Enable(child);
         }
