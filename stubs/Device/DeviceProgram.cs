@@ -41,6 +41,8 @@ namespace StandIn
         public static string Start()
         {
             Phone.Reset();
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US"); // the phone's language and region
+            CultureInfo.CurrentCulture.ClearCachedData();
             FormsDevice.Reset();
             typeof(AndroidDevice).GetMethod("Reset")?.Invoke(null, null); // the Android part's device state, where it has a Reset
             return Run(() => AndroidDevice.Launch(Assembly.Load("AlraFen.Droid")));
