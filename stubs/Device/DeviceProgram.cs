@@ -143,7 +143,17 @@ namespace StandIn
                     throw new Note("no dialog button: " + text);
                 return;
             }
-            var items = Current().Items.Where(i => i.Tap != null && !string.IsNullOrEmpty(i.Text)).ToList();
+            var screen = Current();
+            var items = screen.Items.Where(i => i.Tap != null && !string.IsNullOrEmpty(i.Text)).ToList();
+            var popUp = FormsDevice.PopUp(App(out _)); // an open popup covers the page's content
+            if (popUp != null)
+                items = items.Where(i => i.Element == null ? screen.Items.IndexOf(i) < screen.Chrome : i.Element == popUp || Ancestors(i.Element).Contains(popUp)).ToList();
+            var row = text.IndexOf(" > "); // LINE > PART: a part of the list row, or a span of the label, that holds LINE
+            if (row > 0)
+            {
+                items = items.Intersect(screen.Parts(text.Substring(0, row))).ToList();
+                text = text.Substring(row + 3).Trim('[', ']');
+            }
             var hit = items.FirstOrDefault(i => string.Equals(i.Text.Trim(), text, StringComparison.OrdinalIgnoreCase))
                 ?? items.FirstOrDefault(i => i.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
                 ?? throw new Note("nothing to tap: " + text);
@@ -210,6 +220,14 @@ namespace StandIn
             var label = screen.Items.FindIndex(i => i.Element is Label && string.Equals(i.Text?.Trim(), name, StringComparison.OrdinalIgnoreCase));
             if (label < 0)
                 return null;
+            if (screen.Items[label].Line == null) // a label in a list row: the control in that row
+            {
+                var end = screen.Items.FindIndex(label, i => i.Line != null);
+                var start = screen.Items.FindLastIndex(label, i => i.Line != null) + 1;
+                var inRow = screen.Items.GetRange(start, end - start).Select(i => i.Element).FirstOrDefault(controls.Contains);
+                if (inRow != null)
+                    return inRow;
+            }
             return screen.Items.Skip(label).Select(i => i.Element).FirstOrDefault(controls.Contains)
                 ?? screen.Items.Take(label).Reverse().Select(i => i.Element).FirstOrDefault(controls.Contains);
         }

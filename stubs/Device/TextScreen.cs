@@ -26,6 +26,8 @@ namespace StandIn
         static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> realized = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
         public readonly List<ScreenItem> Items = new List<ScreenItem>();
         public readonly Dictionary<string, Element> Names = new Dictionary<string, Element>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>How many items (title, toolbar, tabs) come before the first page's content.</summary>
+        public int? Chrome;
         readonly Dictionary<Element, string> nameOf = new Dictionary<Element, string>();
 
         public TextScreen(Application app, string heading)
@@ -60,7 +62,10 @@ namespace StandIn
                         Add(null, c.Title, () => tabs.CurrentPage = c);
                 }
                 else if (page is ContentPage content && content.Content != null)
+                {
+                    Chrome = Chrome ?? Items.Count;
                     Walk(content.Content, null);
+                }
             }
         }
 
@@ -266,6 +271,18 @@ namespace StandIn
                 foreach (var inner in (IEnumerable)item)
                     Show(inner, iv.ItemTemplate, "- ", Select(inner));
             }
+        }
+
+        /// <summary>The parts of the first list row whose line holds the text, or the spans of the first label that does.</summary>
+        public List<ScreenItem> Parts(string text)
+        {
+            var at = Items.FindIndex(i => i.Line != null && i.Line.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+            if (at < 1)
+                return new List<ScreenItem>();
+            if (!Items[at].Line.StartsWith("- ") && !Items[at].Line.StartsWith("## "))
+                return Items.Skip(at + 1).TakeWhile(i => i.Line == null).ToList();
+            var start = Items.FindLastIndex(at - 1, i => i.Line != null) + 1;
+            return Items.GetRange(start, at - start);
         }
 
         public override string ToString() => string.Join(Environment.NewLine, Items.Where(i => i.Line != null).Select(i => i.Line));
