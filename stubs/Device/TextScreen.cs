@@ -101,8 +101,18 @@ namespace StandIn
                 case FileImageSource f: return f.File;
                 case UriImageSource u: return u.Uri?.ToString();
                 case FontImageSource g: return "image " + g.Glyph;
+                case StreamImageSource st: return Captured(st.Stream, 0) ?? "image";
                 default: return "image";
             }
+        }
+
+        /// <summary>The resource name an ImageSource.FromResource stream delegate captured (in its closure, or its inner delegate's).</summary>
+        static string Captured(Delegate d, int depth)
+        {
+            foreach (var f in d?.Target?.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? new FieldInfo[0])
+                if (f.GetValue(d.Target) is string s || depth < 2 && f.GetValue(d.Target) is Delegate inner && (s = Captured(inner, depth + 1)) != null)
+                    return s;
+            return null;
         }
 
         string NameOr(Element e, string other) => nameOf.TryGetValue(e, out var name) ? name : other ?? e.GetType().Name;
@@ -141,7 +151,7 @@ namespace StandIn
                     Add("[" + ImageName(ib.Source) + "]", null, tap, ib);
                     return;
                 case Image img:
-                    Add("<" + ImageName(img.Source) + ">", null, tap, img);
+                    Add("<" + ImageName(img.Source) + ">" + (img.Opacity < 0.5 ? " (faded)" : ""), null, tap, img);
                     return;
                 case Entry en:
                     Add(NameOr(en, en.Placeholder) + ": " + en.Text, null, tap, en);
