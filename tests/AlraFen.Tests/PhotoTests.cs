@@ -195,5 +195,12 @@ namespace AlraFen.Tests
                 CrossInAppBilling.RecordPurchaseForTest(null);
             }
         }
+
+        [Fact]
+        public void PhotosSortDevicePhotosFirstThenUnlockedThenTheRestOnce()
+        {
+            var sorted = AlraFen.Images.MasterPhotos.SortPhotos(new[] { "a", "b", "c" }.ToList(), new[] { "/d/UDCUserPhotos/1.jpg" }.ToList(), new[] { "c" }.ToList());
+            Assert.Equal(new[] { "/d/UDCUserPhotos/1.jpg", "c", "a", "b" }, sorted);
+        }
     }
 }
