@@ -30,7 +30,7 @@ namespace StandIn
         }
 
         /// <summary>The app's main (UI) thread.</summary>
-        public static MainLoop Main { get; } = new MainLoop();
+        public static MainLoop Main { get; private set; } = new MainLoop();
 
         /// <summary>Something the screen shows once (a toast, an opened address, a composed email).</summary>
         public static void Show(string line)
@@ -60,7 +60,8 @@ namespace StandIn
         {
             folder = null;
             TakeShown();
-            Main.Clear();
+            // a new main thread: the work and the async operations of the app that ran before end with it
+            Main = new MainLoop { WaitingForUser = Main.WaitingForUser };
         }
     }
 
@@ -109,12 +110,6 @@ namespace StandIn
                 queue.Enqueue(action);
                 Monitor.PulseAll(queue);
             }
-        }
-
-        public void Clear()
-        {
-            lock (queue) queue.Clear();
-            pending = 0;
         }
 
         /// <summary>Makes the calling thread the main thread and runs its work until none is left.</summary>
