@@ -57,8 +57,8 @@ namespace StandIn
             {
                 case "tap": return Run(() => Tap(arg));
                 case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor, (e, text) => { if (e is Entry en) en.Text = text; else ((Editor)e).Text = text; }); });
-                case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => Pick((Picker)e, item)));
-                case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => Chosen(e, () => Pick((Picker)e, item))));
+                case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => Chosen(e, () => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture))));
                 case "toggle": return Run(() => WithName(arg, e => e is Switch || e is CheckBox, (e, _) => { if (e is Switch s) s.IsToggled = !s.IsToggled; else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked; }));
                 case "back": return Run(Back);
                 case "answer": return Run(() => { if (!FormsDevice.Answer(arg)) throw new Note("no dialog button: " + arg); });
@@ -155,6 +155,14 @@ namespace StandIn
             else
                 try { AndroidDevice.Back(); }
                 catch (NotImplementedException) { FormsDevice.Back(Application.Current); }
+        }
+
+        /// <summary>As the platform's picker dialog: the control gains focus, the choice is set, the control loses focus (Forms raises Focused and Unfocused).</summary>
+        static void Chosen(Element control, Action choose)
+        {
+            ((IElementController)control).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            choose();
+            ((IElementController)control).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
         }
 
         static void Pick(Picker picker, string item)
