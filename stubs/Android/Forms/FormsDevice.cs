@@ -30,7 +30,8 @@ namespace StandIn
             MessagingCenter.Subscribe<Page, AlertArguments>(listener, Page.AlertSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(listener, Page.ActionSheetSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, PromptArguments>(listener, Page.PromptSignalName, (p, a) => { dialogs.Add(a); promptText = a.InitialValue; });
-            Phone.Main.WaitingForUser = () => Dialog != null;
+            // An alert, or the app's own in-page pop-up (a view with ClassId DisplayPopUp on a page's layout), waits on a tap.
+            Phone.Main.WaitingForUser = () => Dialog != null || shown.OfType<ContentPage>().Any(p => (p.Content as Layout<View>)?.Children.Any(v => v.ClassId == "DisplayPopUp") == true);
         }
 
         /// <summary>Forgets dialogs, shown pages and the current application (a fresh start).</summary>
