@@ -74,7 +74,7 @@ namespace StandIn
                 case "boot": return Run(AndroidDevice.Boot);
                 case "push":
                     var push = arg.Split(new[] { '|' }, 2);
-                    return Run(() => Hook("Microsoft.AppCenter.Push.Push, Microsoft.AppCenter", "Deliver", push[0].Trim(), push.Length > 1 ? push[1].Trim() : "", null));
+                    return Run(() => Hook("Microsoft.AppCenter.Push.Push, Microsoft.AppCenter", "Deliver", push[0].Trim(), push.Length > 1 ? push[1].Trim() : null, null)); // no "| MESSAGE": a push without a message
                 case "gallery": return Run(() => Hook("Plugin.Media.CrossMedia, Plugin.Media", "NextPickedFile", arg));
                 case "quit": return "";
                 default: return Usage;
