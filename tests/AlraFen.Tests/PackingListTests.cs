@@ -170,8 +170,8 @@ namespace AlraFen.Tests
             TestPhone.Start();
             OpenPackingList();
             Assert.Contains("[Watch A Short Ad To Add A Item]", TestPhone.Do("tap Add Item"));
-            var screen = TestPhone.Do("tap Watch A Short Ad To Add A Item"); // the app waits about 30 s for the ad
-            Assert.Contains("Something went wrong, please try again.", screen);
+            TestPhone.Do("tap Watch A Short Ad To Add A Item"); // the app waits about 30 s for the ad
+            Assert.Contains("Something went wrong, please try again.", TestPhone.WaitFor("Something went wrong, please try again.", 40));
             Assert.Equal(0, AppSettings.RewardedAdPackingListCredits);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using StandIn;
 
 namespace AlraFen.Tests
@@ -26,6 +27,28 @@ namespace AlraFen.Tests
 
         /// <summary>Carries out one device command; returns the screen after it.</summary>
         public static string Do(string command) => DeviceProgram.Do(command);
+
+        /// <summary>Waits (real time: an app that polls for its ad every 500 ms) until the screen shows the text.</summary>
+        public static string WaitFor(string text, int seconds)
+        {
+            var screen = "";
+            for (var i = 0; i < seconds && !screen.Contains(text); i++)
+            {
+                Thread.Sleep(1000);
+                screen = Do("widgets");
+            }
+            return screen;
+        }
+
+        /// <summary>Closes the main screen's past-due popup ("Sent Notifications"), which covers the page, where this screen shows it.</summary>
+        public static void ClosePastDuePopUp(string screen)
+        {
+            if (screen.Contains("[Go to notifications now]"))
+            {
+                Do("tap Go to notifications now");
+                Do("back");
+            }
+        }
 
         /// <summary>The app started again on the same device folder (what was saved stays).</summary>
         public static string Restart() => DeviceProgram.Start();

@@ -25,18 +25,6 @@ namespace AlraFen.Tests
             Assert.True(AppSettings.FullApp);
         }
 
-        /// <summary>Waits (real time: the app polls for its ad every 500 ms) until the screen shows the text.</summary>
-        static string WaitFor(string text, int seconds)
-        {
-            var screen = "";
-            for (var i = 0; i < seconds && !screen.Contains(text); i++)
-            {
-                Thread.Sleep(1000);
-                screen = TestPhone.Do("widgets");
-            }
-            return screen;
-        }
-
         [Fact]
         public void PhotoGridListsTheFlavoursPhotosLockedOnesFadedAndATapSetsTheBackground()
         {
@@ -62,7 +50,7 @@ namespace AlraFen.Tests
             Assert.Contains("[Purchase Premium Version For $1.99]", offer);
 
             TestPhone.Do("tap Watch 5 Short Ads To Unlock The Slideshow");
-            Assert.Contains("Slideshow was not rewarded.", WaitFor("Slideshow was not rewarded.", 40));
+            Assert.Contains("Slideshow was not rewarded.", TestPhone.WaitFor("Slideshow was not rewarded.", 40));
             Assert.False(AppSettings.SlideshowUnlocked);
         }
 

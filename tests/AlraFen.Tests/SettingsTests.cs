@@ -21,11 +21,7 @@ namespace AlraFen.Tests
             TestPhone.Do("date popDatePicker " + DateTime.Today.AddDays(20).ToString("yyyy-MM-dd"));
             TestPhone.Do("tap YES");
             TestPhone.Do("tap Done");
-            if (TestPhone.Do("tap Continue").Contains("[Go to notifications now]")) // the past-due popup covers the page
-            {
-                TestPhone.Do("tap Go to notifications now");
-                TestPhone.Do("back");
-            }
+            TestPhone.ClosePastDuePopUp(TestPhone.Do("tap Continue"));
         }
 
         static bool Shows(string screen, string line) => Regex.IsMatch(screen, "^" + Regex.Escape(line) + "\r?$", RegexOptions.Multiline);

@@ -45,6 +45,10 @@ namespace StandIn
             shown.Clear();
             promptText = null;
             Application.ClearCurrent();
+            // the layout pass that the app before queued on its main thread went with it: Forms must not wait for it
+            var statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            typeof(Layout).GetField("s_relayoutInProgress", statics).SetValue(null, false);
+            ((System.Collections.IList)typeof(Layout).GetField("s_resolutionList", statics).GetValue(null)).Clear();
         }
 
         /// <summary>The application that this activity loaded, or null.</summary>
