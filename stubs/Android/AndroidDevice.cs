@@ -186,6 +186,7 @@ namespace StandIn
             appTypes = null;
             manifest = null;
             Android.Gms.Ads.MobileAds.FillForTest = false;
+            Android.Gms.Ads.Reward.RewardedVideoAd.Instance = new Android.Gms.Ads.Reward.RewardedVideoAd();
         }
 
         static void Settle(Action action)

@@ -103,7 +103,7 @@ namespace Android.Gms.Ads.Reward
     /// <summary>The app's one rewarded video ad.</summary>
     sealed class RewardedVideoAd : Java.Lang.Object, IRewardedVideoAd, IRewardItem
     {
-        internal static readonly RewardedVideoAd Instance = new RewardedVideoAd();
+        internal static RewardedVideoAd Instance = new RewardedVideoAd(); // one per run of the app
 
         public bool IsLoaded { get; private set; }
         public IRewardedVideoAdListener RewardedVideoAdListener { get; set; }
