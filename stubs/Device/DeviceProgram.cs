@@ -44,7 +44,7 @@ namespace StandIn
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US"); // the phone's language and region
             CultureInfo.CurrentCulture.ClearCachedData();
             FormsDevice.Reset();
-            typeof(AndroidDevice).GetMethod("Reset")?.Invoke(null, null); // the Android part's device state, where it has a Reset
+            AndroidDevice.Reset();
             return Run(() => AndroidDevice.Launch(Assembly.Load("AlraFen.Droid")));
         }
 
@@ -76,8 +76,8 @@ namespace StandIn
                 case "boot": return Run(AndroidDevice.Boot);
                 case "push":
                     var push = arg.Split(new[] { '|' }, 2);
-                    return Run(() => Hook("Microsoft.AppCenter.Push.Push, Microsoft.AppCenter", "Deliver", push[0].Trim(), push.Length > 1 ? push[1].Trim() : null, null)); // no "| MESSAGE": a push without a message
-                case "gallery": return Run(() => Hook("Plugin.Media.CrossMedia, Plugin.Media", "NextPickedFile", arg));
+                    return Run(() => Microsoft.AppCenter.Push.Push.Deliver(push[0].Trim(), push.Length > 1 ? push[1].Trim() : null)); // no "| MESSAGE": a push without a message
+                case "gallery": return Run(() => Plugin.Media.CrossMedia.NextPickedFile = arg);
                 case "quit": return "";
                 default: return Usage;
             }
@@ -121,9 +121,7 @@ namespace StandIn
         static Application App(out string heading)
         {
             heading = null;
-            Android.App.Activity top;
-            try { top = AndroidDevice.TopActivity; }
-            catch (NotImplementedException) { return Application.Current; }
+            var top = AndroidDevice.TopActivity;
             if (top == null)
                 heading = "(home screen)";
             var app = FormsDevice.AppOf(top);
@@ -165,8 +163,7 @@ namespace StandIn
             if (FormsDevice.Dialog != null)
                 FormsDevice.Dismiss();
             else
-                try { AndroidDevice.Back(); }
-                catch (NotImplementedException) { FormsDevice.Back(Application.Current); }
+                AndroidDevice.Back();
         }
 
         /// <summary>A picker's dialog or the keyboard: the control is focused while it is open and unfocused when it closes.</summary>
@@ -244,19 +241,6 @@ namespace StandIn
         {
             for (var p = e.Parent; p != null; p = p.Parent)
                 yield return p;
-        }
-
-        /// <summary>Calls a stand-in library's device hook (a static method, or sets a static property).</summary>
-        static void Hook(string typeName, string member, params object[] args)
-        {
-            Type type;
-            try { type = Type.GetType(typeName, true); }
-            catch (Exception) { throw new Note("no " + typeName + " on the device"); }
-            var property = type.GetProperty(member);
-            if (property != null)
-                property.SetValue(null, args[0]);
-            else
-                type.GetMethod(member).Invoke(null, args);
         }
     }
 }

@@ -62,7 +62,6 @@ namespace AlraFen.Tests
             try
             {
                 TestPhone.Start();
-                AppSettings.BlogFeedUrl = "http://127.0.0.1:9/feed"; // the blog alarm's feed: nothing served, on this machine
                 AnswerFirstRun();
                 OpenSettings();
                 TestPhone.Do("toggle scSendNotifications");
