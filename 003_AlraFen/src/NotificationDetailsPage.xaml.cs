@@ -36,7 +36,7 @@ namespace AlraFen
             {
                 // With no model passed in, the reminder is looked up by name and the first match
                 // is used.
-                _notificationDetail = NotificationAppService.GetNotificationDetails(renderNotificationName).FirstOrDefault();
+                _notificationDetail = NotificationAppService.GetNotificationDetails(renderNotificationName, false).FirstOrDefault();
 
                 if (_notificationDetail == null)
                 {
