@@ -226,6 +226,19 @@ namespace StandIn
             var top = TopActivity;
             if (intent.IsLauncher && top != null)
                 return; // the app's task comes to the front as it is
+            if ((intent.Flags & ActivityFlags.ClearTask) != 0 && (intent.Flags & ActivityFlags.NewTask) != 0)
+            {
+                // a new, cleared task: the running activities end before the new one starts
+                List<Activity> running;
+                lock (stack)
+                {
+                    running = stack.ToList();
+                    stack.Clear();
+                }
+                top?.Pause();
+                running.ForEach(a => a.Destroy());
+                top = null;
+            }
             var attribute = type.GetCustomAttribute<ActivityAttribute>();
             if (top != null && top.GetType() == type && (attribute?.LaunchMode == LaunchMode.SingleTop || (intent.Flags & ActivityFlags.SingleTop) != 0))
             {

@@ -1,7 +1,8 @@
 // Stand-in device program: starts the app's launcher activity on the stand-in Android device, prints the
-// phone's text screen and carries out the touch and system commands that ARCHITECTURE.md lists, read one
+// phone's text screen and carries out the touch and system commands that the README lists, read one
 // a line. Tests drive the same device through DeviceProgram's methods. Not a real program.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -14,7 +15,8 @@ namespace StandIn
     public static class DeviceProgram
     {
         const string Usage = "commands: tap TEXT | type NAME TEXT | pick NAME ITEM | date NAME YYYY-MM-DD | toggle NAME | back | answer BUTTON"
-            + " | notifications | open N | action N TITLE | alarms | fire | widgets | addwidget vertical|horizontal | boot | push TITLE | MESSAGE | gallery FILE | quit";
+            + " | notifications | open N | action N TITLE | alarms | fire | widgets | addwidget vertical|horizontal | tapwidget N | boot | push TITLE | MESSAGE | HTML"
+            + " | gallery FILE | quit";
 
         static List<string> notes = new List<string>();
 
@@ -27,9 +29,24 @@ namespace StandIn
         public static void Main(string[] args)
         {
             Console.WriteLine(Start());
-            string line;
-            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            var input = new BlockingCollection<string>();
+            new Thread(() =>
             {
+                string read;
+                while ((read = Console.ReadLine()) != null)
+                    input.Add(read);
+                input.CompleteAdding();
+            }) { IsBackground = true }.Start();
+            while (!input.IsCompleted)
+            {
+                // while the device waits for the next line, time goes on: the main thread runs its queue and timers
+                if (!input.TryTake(out var line, 2))
+                {
+                    Phone.Main.RunUntilIdle(50);
+                    continue;
+                }
+                if (line.Trim() == "quit")
+                    break;
                 if (line.Trim().Length == 0)
                     continue;
                 Console.WriteLine("> " + line.Trim());
@@ -41,7 +58,7 @@ namespace StandIn
         public static string Start()
         {
             Phone.Reset();
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US"); // the phone's language and region
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US") { NumberFormat = { PercentDecimalDigits = 2 } }; // the phone's language and region, as Android formats them
             CultureInfo.CurrentCulture.ClearCachedData();
             FormsDevice.Reset();
             AndroidDevice.Reset();
@@ -58,7 +75,7 @@ namespace StandIn
             switch (verb)
             {
                 case "tap": return Run(() => Tap(arg));
-                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor || e is TimePicker, (e, text) => InDialog((VisualElement)e, () => { if (e is Entry en) en.Text = text; else if (e is TimePicker tp) tp.Time = TimeSpan.ParseExact(text, "hh\\:mm", CultureInfo.InvariantCulture); else ((Editor)e).Text = text; })); });
+                case "type": return Run(() => { if (!FormsDevice.TypeIntoPrompt(arg)) WithName(arg, e => e is Entry || e is Editor || e is TimePicker, (e, text) => InDialog((VisualElement)e, () => { if (e is TimePicker tp) tp.Time = TimeSpan.ParseExact(text, "hh\\:mm", CultureInfo.InvariantCulture); else ((InputView)e).Text = text.Substring(0, Math.Min(text.Length, ((InputView)e).MaxLength)); })); }); // the keyboard keeps to MaxLength
                 case "pick": return Run(() => WithName(arg, e => e is Picker, (e, item) => InDialog((Picker)e, () => Pick((Picker)e, item))));
                 case "date": return Run(() => WithName(arg, e => e is DatePicker, (e, date) => InDialog((DatePicker)e, () => ((DatePicker)e).Date = DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture))));
                 case "toggle": return Run(() => WithName(arg, e => e is Switch || e is CheckBox, (e, _) => { if (e is Switch s) s.IsToggled = !s.IsToggled; else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked; }));
@@ -73,10 +90,12 @@ namespace StandIn
                 case "fire": return Run(AndroidDevice.FireAlarms);
                 case "widgets": return Run(() => notes.AddRange(AndroidDevice.Widgets()));
                 case "addwidget": return Run(() => AndroidDevice.AddWidget(arg));
+                case "tapwidget": return Run(() => AndroidDevice.TapWidget(int.Parse(arg)));
                 case "boot": return Run(AndroidDevice.Boot);
                 case "push":
-                    var push = arg.Split(new[] { '|' }, 2);
-                    return Run(() => Microsoft.AppCenter.Push.Push.Deliver(push[0].Trim(), push.Length > 1 ? push[1].Trim() : null)); // no "| MESSAGE": a push without a message
+                    var push = arg.Split(new[] { '|' }, 3);
+                    return Run(() => Microsoft.AppCenter.Push.Push.Deliver(push[0].Trim(), push.Length > 1 ? push[1].Trim() : null, // no "| MESSAGE": a push without a message
+                        push.Length > 2 ? new Dictionary<string, string> { ["HTML"] = push[2].Trim() } : null));
                 case "gallery": return Run(() => Plugin.Media.CrossMedia.NextPickedFile = arg);
                 case "quit": return "";
                 default: return Usage;
@@ -142,7 +161,7 @@ namespace StandIn
                 return;
             }
             var screen = Current();
-            var items = screen.Items.Where(i => i.Tap != null && !string.IsNullOrEmpty(i.Text)).ToList();
+            var items = screen.Items.Where(i => (i.Tap != null || i.Disabled) && !string.IsNullOrEmpty(i.Text)).ToList();
             var popUp = FormsDevice.PopUp(App(out _)); // an open popup covers the page's content
             if (popUp != null)
                 items = items.Where(i => i.Element == null ? screen.Items.IndexOf(i) < screen.Chrome : i.Element == popUp || Ancestors(i.Element).Contains(popUp)).ToList();
@@ -152,9 +171,11 @@ namespace StandIn
                 items = items.Intersect(screen.Parts(text.Substring(0, row))).ToList();
                 text = text.Substring(row + 3).Trim('[', ']');
             }
-            var hit = items.FirstOrDefault(i => string.Equals(i.Text.Trim(), text, StringComparison.OrdinalIgnoreCase))
+            var hit = items.FirstOrDefault(i => string.Equals(i.Text.Trim().Trim('*'), text, StringComparison.OrdinalIgnoreCase))
                 ?? items.FirstOrDefault(i => i.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
                 ?? throw new Note("nothing to tap: " + text);
+            if (hit.Disabled)
+                throw new Note("disabled: " + text); // a phone ignores touches on a disabled view
             hit.Tap();
         }
 
@@ -188,6 +209,13 @@ namespace StandIn
         static void WithName(string arg, Func<Element, bool> wanted, Action<Element, string> act)
         {
             var screen = Current();
+            var enabled = act;
+            act = (control, rest) =>
+            {
+                if (new[] { control }.Concat(Ancestors(control)).OfType<VisualElement>().Any(v => !v.IsEnabled))
+                    throw new Note("disabled: " + arg.Substring(0, arg.Length - rest.Length).Trim().Trim('"')); // a phone ignores touches on a disabled view
+                enabled(control, rest);
+            };
             if (arg.StartsWith("\"") && arg.IndexOf('"', 1) > 0)
             {
                 var end = arg.IndexOf('"', 1);

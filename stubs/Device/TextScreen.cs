@@ -13,11 +13,12 @@ using Xamarin.Forms.Internals;
 
 namespace StandIn
 {
-    /// <summary>One line of the screen (Line null: not printed) and what tapping it does.</summary>
+    /// <summary>One line of the screen (Line null: not printed) and what tapping it does (Disabled: nothing, the view is disabled).</summary>
     sealed class ScreenItem
     {
         public string Line, Text;
         public Action Tap;
+        public bool Disabled;
         public Element Element;
     }
 
@@ -117,10 +118,27 @@ namespace StandIn
 
         string NameOr(Element e, string other) => nameOf.TryGetValue(e, out var name) ? name : other ?? e.GetType().Name;
 
-        void Walk(Element e, Action inherited)
+        void Walk(Element e, Action inherited, bool marked = false)
         {
             if (e is VisualElement v && (!v.IsVisible || v.Opacity <= 0))
                 return;
+            if (!marked && e is VisualElement m && (m.InputTransparent || !m.IsEnabled))
+            {
+                var from = Items.Count;
+                Walk(e, inherited, true);
+                foreach (var item in Items.Skip(from))
+                {
+                    if (m.InputTransparent)
+                        item.Tap = inherited; // touches pass through to what lies beneath
+                    if (!m.IsEnabled && !item.Disabled)
+                    {
+                        item.Disabled = true;
+                        if (item.Line != null)
+                            item.Line += " (disabled)";
+                    }
+                }
+                return;
+            }
             CollectNames(e);
             var own = OwnTap(e);
             var tap = own ?? inherited;
@@ -148,7 +166,7 @@ namespace StandIn
                 case Button b:
                     // a button with neither text nor image shows as its colour (a colour swatch)
                     var face = b.Text ?? (b.ImageSource == null && b.BackgroundColor != Color.Default ? b.BackgroundColor.ToHex().Remove(1, 2).ToLowerInvariant() : ImageName(b.ImageSource));
-                    Add("[" + face + "]" + (b.IsEnabled ? "" : " (disabled)"), face, tap, b);
+                    Add("[" + face + "]", face, tap, b);
                     return;
                 case ImageButton ib:
                     Add("[" + ImageName(ib.Source) + "]", null, tap, ib);

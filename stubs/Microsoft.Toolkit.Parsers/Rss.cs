@@ -53,7 +53,7 @@ namespace Microsoft.Toolkit.Parsers.Rss
             return new RssSchema
             {
                 InternalID = item.Id,
-                Title = item.Title?.Text,
+                Title = item.Title?.Text?.Trim(),
                 Summary = summary == null ? null : WebUtility.HtmlDecode(Regex.Replace(summary, "<[^>]+>", "")).Trim(),
                 Content = content,
                 ImageUrl = images.FirstOrDefault(),

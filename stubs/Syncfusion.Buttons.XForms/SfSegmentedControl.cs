@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion's SfSegmentedControl (Syncfusion.Buttons.XForms): a plain Forms row of Buttons,
-// one per item; a tap selects it (SelectedIndex) and raises SelectionChanged. Not the real library.
+// one per item, the selected one marked *ITEM*; a tap selects it (SelectedIndex) and raises SelectionChanged. Not the real library.
 using System;
 using System.Collections;
 using Xamarin.Forms;
@@ -54,7 +54,7 @@ namespace Syncfusion.XForms.Buttons
                 bool selected = index == SelectedIndex;
                 var button = new Button
                 {
-                    Text = item?.ToString(),
+                    Text = selected ? "*" + item + "*" : item?.ToString(), // the screen shows the selected segment as [*ITEM*]
                     FontSize = FontSize,
                     FontAttributes = FontAttributes,
                     TextColor = selected ? SelectionTextColor : FontColor,

@@ -23,7 +23,7 @@ namespace AlraFen.Tests
 
             public BlogServer()
             {
-                var item = "<item><title>{0}</title><link>{1}{2}</link><description>{3}</description><pubDate>{4:R}</pubDate><media:thumbnail url=\"{1}{2}.png\"/></item>";
+                var item = "<item><title>\n      {0}\n    </title><link>{1}{2}</link><description>{3}</description><pubDate>{4:R}</pubDate><media:thumbnail url=\"{1}{2}.png\"/></item>"; // each title on its own indented line, as feeds often write it
                 files["feed"] = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><rss version=\"2.0\" xmlns:media=\"http://search.yahoo.com/mrss/\"><channel><title>Blog</title><link>" + Url + "</link><description>News</description>"
                     + string.Format(CultureInfo.InvariantCulture, item, "Fresh Park Hours", Url, "hours", "Longer hours this summer.", Recent)
                     + string.Format(CultureInfo.InvariantCulture, item, "New Ride Opens", Url, "ride", "A new ride opens soon.", Recent.AddDays(-8))

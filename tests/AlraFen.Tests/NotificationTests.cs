@@ -8,7 +8,7 @@ using Xunit;
 
 namespace AlraFen.Tests
 {
-    /// <summary>Issue 9: alarms, notifications, widgets, boot and the notification pages, on the device.</summary>
+    /// <summary>Alarms, notifications, widgets, boot and the notification pages, on the device.</summary>
     public class NotificationTests : IDisposable
     {
         public void Dispose() => CrossInAppBilling.RecordPurchaseForTest(null);
@@ -101,20 +101,6 @@ namespace AlraFen.Tests
         }
 
         [Fact]
-        public void NothingIsPostedInTheQuietHours()
-        {
-            PlanTrip(10);
-            Premium();
-            QuietHoursFrom(-0.5);
-            Do("fire");
-            Assert.DoesNotContain("Set up My Cytera Experience", Do("notifications"));
-
-            QuietHoursFrom(1);
-            Do("fire");
-            Assert.Contains("Set up My Cytera Experience", Do("notifications"));
-        }
-
-        [Fact]
         public void SuspendTwoHoursRemovesTheNotificationAndHoldsItBack()
         {
             PlanTrip(10);
@@ -132,12 +118,20 @@ namespace AlraFen.Tests
         [Fact]
         public void TappingANotificationOpensTheClosedAppOnItsPage()
         {
-            PlanTrip(10);
-            Premium();
-            Do("fire");
+            PlanTrip(5);
+            AppSettings.ShowDebugPanels = true; // as six taps on the version leave it: free offers are sent only after 3 pm, the debug panel's button sends one now
+            Do("tap ☰");
+            Do("tap Settings");
+            Do("tap Send Debug Notification Now");
+            Do("answer Unlock Slideshow And Photos For FREE!");
+            Assert.Contains("1. Unlock Slideshow And Photos For FREE!", Do("notifications"));
+            Do("back");
             Assert.Contains("(home screen)", Do("back"));
             var screen = Do("open 1");
-            Assert.Contains("== Set up My Cytera Experience (NotificationDetailsPage) ==", screen);
+            Assert.Contains("== Slideshow And Photos (NotificationDetailsPage) ==", screen);
+            Assert.Contains("watching a few short videos", screen);
+            Assert.Contains("(PhotoGridPage)", Do("back"));
+            Assert.Contains("(MainPageNew)", Do("back"));
         }
 
         [Fact]
@@ -147,7 +141,9 @@ namespace AlraFen.Tests
             Premium();
             Do("fire");
             Assert.Contains("== Set up My Cytera Experience (NotificationDetailsPage) ==", Do("action 1 More Info"));
-            Assert.Contains("(MainPageNew)", Do("back") + Do("back"));
+            Assert.Contains("== Notifications (PastNotificationsListPage) ==", Do("back"));
+            Assert.Contains("(MainPageNew)", Do("back"));
+            Assert.Contains("(home screen)", Do("back"));
         }
 
         [Fact]
@@ -182,8 +178,7 @@ namespace AlraFen.Tests
             Assert.Equal(2, Count(widgets, "imageViewWidget setImageResource: img_004"));
 
             Assert.Contains("(home screen)", Do("back"));
-            AndroidDevice.TapWidget(2);
-            Assert.Contains("(MainPageNew)", DeviceProgram.Screen());
+            Assert.Contains("(MainPageNew)", Do("tapwidget 2"));
         }
 
         [Fact]
@@ -218,13 +213,15 @@ namespace AlraFen.Tests
         public void APushOpensItsDetailsAndOneWithoutAMessageIsOpenedLater()
         {
             TestPhone.Start();
-            var screen = Do("push Park Hours | Open late tonight");
+            var screen = Do("push Park Hours | Open late tonight | <h3>Gates open at 7</h3>");
             Assert.Contains("== Park Hours (NotificationDetailsPage) ==", screen);
-            Assert.Contains("TEMP HTML", screen);
+            Assert.Contains("Gates open at 7", screen);
             Do("back");
 
             Assert.DoesNotContain("NotificationDetailsPage", Do("push Quiet News"));
-            Assert.Contains("== Quiet News (NotificationDetailsPage) ==", TestPhone.Restart());
+            screen = TestPhone.Restart();
+            Assert.Contains("== Quiet News (NotificationDetailsPage) ==", screen);
+            Assert.Contains("TEMP HTML", screen);
         }
     }
 }

@@ -158,13 +158,10 @@ namespace Android.App
             return this;
         }
 
-        /// <summary>
-        /// The first intent starts a new task. (Android also clears the task; the stand-in leaves the running
-        /// activity in place, so a SingleTop activity on top gets OnNewIntent.)
-        /// </summary>
+        /// <summary>The first intent starts a new, cleared task: the running activities end.</summary>
         public PendingIntent GetPendingIntent(int requestCode, PendingIntentFlags flags)
         {
-            intents[0].AddFlags(ActivityFlags.NewTask);
+            intents[0].AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
             return PendingIntent.Get(false, requestCode, intents.ToArray(), flags);
         }
     }

@@ -74,7 +74,8 @@ namespace Android.Content
     public enum ActivityFlags
     {
         SingleTop = 0x20000000,
-        NewTask = 0x10000000
+        NewTask = 0x10000000,
+        ClearTask = 0x8000
     }
 
     public class Intent : Java.Lang.Object
