@@ -1,5 +1,5 @@
 // Stand-in for Firebase.Database.Query's ChildQuery: a path into the client's JSON tree, read and
-// written on each call (Once, Post with a new time-ordered key, Put, Delete).
+// written on each call (Once, Post with a new unique key, Put, Delete).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,8 +11,6 @@ namespace Firebase.Database.Query
 {
     public class ChildQuery
     {
-        static long lastKeyTime;
-        static readonly Random random = new Random();
         readonly FirebaseClient client;
         readonly string[] path;
 
@@ -37,7 +35,7 @@ namespace Firebase.Database.Query
 
         public Task<FirebaseObject<T>> PostAsync<T>(T obj)
         {
-            var key = NewKey();
+            var key = Guid.NewGuid().ToString("N"); // a new unique key
             Child(key).Write(JToken.FromObject(obj));
             return Task.FromResult(new FirebaseObject<T>(key, obj));
         }
@@ -83,22 +81,6 @@ namespace Firebase.Database.Query
                 node = next;
             }
             return node;
-        }
-
-        // A push key: 8 characters of milliseconds then 12 random ones, in an alphabet sorted as ASCII,
-        // so keys sort in the order they were made.
-        static string NewKey()
-        {
-            const string chars = "-0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ_abcdefghijklmnopqrstuvwxyz";
-            var key = new char[20];
-            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            lock (random)
-            {
-                now = lastKeyTime = Math.Max(now, lastKeyTime + 1);
-                for (int i = 7; i >= 0; i--, now /= 64) key[i] = chars[(int)(now % 64)];
-                for (int i = 8; i < 20; i++) key[i] = chars[random.Next(64)];
-            }
-            return new string(key);
         }
     }
 }

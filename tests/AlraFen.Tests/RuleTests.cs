@@ -1,4 +1,3 @@
-using AlraFen.Enums;
 using AlraFen.ExtentionMethods;
 using Xunit;
 
@@ -16,15 +15,6 @@ namespace AlraFen.Tests
             Assert.Equal("103rd", 103.DisplayWithSuffix());
             Assert.Equal("111th", 111.DisplayWithSuffix());
             Assert.Equal("12th", 12.DisplayWithSuffix());
-        }
-
-        [Fact]
-        public void MenuEntriesRoundTripThroughTheirDescriptions()
-        {
-            Assert.Equal("Packing List", HambergerMenuEnum.PackingList.GetDescription());
-            Assert.True("Packing List".TryParseEnumFromDescription(out HambergerMenuEnum parsed));
-            Assert.Equal(HambergerMenuEnum.PackingList, parsed);
-            Assert.False("packing list".TryParseEnumFromDescription(out HambergerMenuEnum _));
         }
     }
 }

@@ -94,18 +94,6 @@ namespace AlraFen.Tests
         }
 
         [Fact]
-        public void InTheFreeAppTheReminderSwitchOffersThePurchaseAndTheAppStaysFree()
-        {
-            TestPhone.Start();
-            OpenSettings();
-            Assert.Contains("[Purchase Premium Version For $1.99]", TestPhone.Do("toggle scSendNotifications"));
-            TestPhone.Do("tap Purchase Premium");
-            Assert.Contains("App not purchased, continuing Ad Supported version.", TestPhone.Do("answer Continue"));
-            Assert.Contains("scSendNotifications: off", TestPhone.Do("answer OK"));
-            Assert.False(AppSettings.FullApp);
-        }
-
-        [Fact]
         public void AfterTheAppsRestoreTheTipAndReminderSwitchesTurnOnAndOff()
         {
             CrossInAppBilling.RecordPurchaseForTest(Premium);

@@ -12,6 +12,5 @@ namespace CyteraTrivia.Interfaces
         void InitializeInterstitialAd(AdTypeEnum adType);
         Task<bool> StartInterstitialAd();
         bool IsLoaded { get; }
-        bool IsInUSA { get; }
     }
 }

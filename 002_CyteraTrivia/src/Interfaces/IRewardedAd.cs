@@ -11,6 +11,5 @@ namespace CyteraTrivia.Interfaces
         void InitializeRewardVideo(AdTypeEnum adType);
         Task<bool> StartRewardedVideoAd();
         bool IsLoaded { get; }
-        bool IsInUSA { get; }
     }
 }

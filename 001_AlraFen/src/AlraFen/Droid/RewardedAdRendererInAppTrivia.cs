@@ -15,7 +15,6 @@ using Microsoft.AppCenter.Crashes;
 using Android.App;
 
 
-[assembly: Xamarin.Forms.Dependency(typeof(AlraFen.Droid.RewardedAdRendererInAppTrivia))]
 namespace AlraFen.Droid
 {
     /// <summary>
