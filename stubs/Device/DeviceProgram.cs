@@ -212,7 +212,7 @@ namespace StandIn
             var enabled = act;
             act = (control, rest) =>
             {
-                if (new[] { control }.Concat(Ancestors(control)).OfType<VisualElement>().Any(v => !v.IsEnabled))
+                if (screen.Items.Any(i => i.Element == control && i.Disabled))
                     throw new Note("disabled: " + arg.Substring(0, arg.Length - rest.Length).Trim().Trim('"')); // a phone ignores touches on a disabled view
                 enabled(control, rest);
             };

@@ -88,9 +88,9 @@ namespace StandIn
         static Action OwnTap(Element e)
         {
             if (e is Button b)
-                return b.IsEnabled ? ((IButtonController)b).SendClicked : (Action)null;
+                return ((IButtonController)b).SendClicked;
             if (e is ImageButton ib)
-                return ib.IsEnabled ? ((IButtonController)ib).SendClicked : (Action)null;
+                return ((IButtonController)ib).SendClicked;
             var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
             return tap == null ? (Action)null : () => tap.SendTapped((View)e);
         }
@@ -187,7 +187,7 @@ namespace StandIn
                     Add(NameOr(cb, null) + ": " + (cb.IsChecked ? "on" : "off"), null, tap, cb);
                     return;
                 case RadioButton rb:
-                    Add("(" + (rb.IsChecked ? "*" : " ") + ") " + rb.Content, rb.Content?.ToString(), rb.IsEnabled ? () => rb.IsChecked = true : (Action)null, rb);
+                    Add("(" + (rb.IsChecked ? "*" : " ") + ") " + rb.Content, rb.Content?.ToString(), () => rb.IsChecked = true, rb);
                     return;
                 case Picker pk:
                     Add(NameOr(pk, pk.Title) + ": " + (pk.SelectedIndex >= 0 && pk.SelectedIndex < pk.Items.Count ? pk.Items[pk.SelectedIndex] : ""), null, tap, pk);
