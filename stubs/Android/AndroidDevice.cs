@@ -28,6 +28,7 @@ namespace StandIn
         internal static readonly List<PostedNotification> Posted = new List<PostedNotification>();
         internal static readonly SortedDictionary<int, Widget> WidgetsPlaced = new SortedDictionary<int, Widget>();
         static int lastWidgetId;
+        static bool phoneSideways;
         static Assembly[] apps;
         static List<Type> appTypes;
         static XDocument manifest;
@@ -57,6 +58,17 @@ namespace StandIn
             Settle(() => TopActivity?.OnBackPressed());
             return TopActivity != null;
         }
+
+        /// <summary>Turns the phone between upright and sideways; says how the phone and its screen are then.</summary>
+        public static string Rotate()
+        {
+            phoneSideways = !phoneSideways;
+            ScreenMayTurn();
+            return $"the phone is {(phoneSideways ? "sideways" : "upright")}, the screen {(Phone.ScreenSideways ? "sideways" : "upright")}";
+        }
+
+        /// <summary>The screen follows the phone, unless the top activity asks for portrait.</summary>
+        internal static void ScreenMayTurn() => Phone.TurnScreen(phoneSideways && TopActivity?.RequestedOrientation != ScreenOrientation.Portrait);
 
         /// <summary>The posted notifications, one line each, numbered from 1.</summary>
         public static IList<string> Notifications()
@@ -182,6 +194,7 @@ namespace StandIn
             lock (PendingIntent.Live) PendingIntent.Live.Clear();
             lock (WidgetsPlaced) WidgetsPlaced.Clear();
             lastWidgetId = 0;
+            phoneSideways = false;
             apps = null;
             appTypes = null;
             manifest = null;
@@ -256,6 +269,7 @@ namespace StandIn
                 activity.Resume();
             if (top != null && top.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                 top.Finish();
+            ScreenMayTurn();
         }
 
         internal static void Finished(Activity activity)
@@ -273,6 +287,7 @@ namespace StandIn
             activity.Destroy();
             if (wasTop)
                 TopActivity?.Resume();
+            ScreenMayTurn();
         }
 
         /// <summary>Hands the broadcast to each registered receiver that it names, or whose [IntentFilter] takes its action.</summary>

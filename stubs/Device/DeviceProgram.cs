@@ -15,7 +15,7 @@ namespace StandIn
     public static class DeviceProgram
     {
         const string Usage = "commands: tap TEXT | type NAME TEXT | pick NAME ITEM | date NAME YYYY-MM-DD | toggle NAME | back | answer BUTTON"
-            + " | notifications | open N | action N TITLE | alarms | fire | widgets | addwidget vertical|horizontal | tapwidget N | boot | push TITLE | MESSAGE | HTML"
+            + " | notifications | open N | action N TITLE | alarms | fire | widgets | addwidget vertical|horizontal | tapwidget N | rotate | boot | push TITLE | MESSAGE | HTML"
             + " | gallery FILE | quit";
 
         static List<string> notes = new List<string>();
@@ -91,6 +91,7 @@ namespace StandIn
                 case "widgets": return Run(() => notes.AddRange(AndroidDevice.Widgets()));
                 case "addwidget": return Run(() => AndroidDevice.AddWidget(arg));
                 case "tapwidget": return Run(() => AndroidDevice.TapWidget(int.Parse(arg)));
+                case "rotate": return Run(() => notes.Add(AndroidDevice.Rotate()));
                 case "boot": return Run(AndroidDevice.Boot);
                 case "push":
                     var push = arg.Split(new[] { '|' }, 3);

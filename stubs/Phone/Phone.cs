@@ -1,5 +1,5 @@
 // Stand-in phone: the state that the stand-ins of the Android host and of the outside libraries share
-// (the device folder, the main thread, what the screen shows next, the device log). Not a real library.
+// (the device folder, the main thread, the screen's orientation, what the screen shows next, the device log). Not a real library.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -55,10 +55,26 @@ namespace StandIn
             lock (events) File.AppendAllText(Path.Combine(Folder, "device.log"), DateTime.Now.ToString("s") + " " + line + Environment.NewLine);
         }
 
+        /// <summary>True while the screen is sideways (landscape). The Android stand-in turns it; Xamarin.Essentials' DeviceDisplay reads it.</summary>
+        public static bool ScreenSideways { get; private set; }
+
+        /// <summary>Raised on the main thread after the screen turned, as Android's configuration change arrives.</summary>
+        public static event Action ScreenTurned;
+
+        /// <summary>Turns the screen; the app hears of it on the main thread, after the work already queued there.</summary>
+        public static void TurnScreen(bool sideways)
+        {
+            if (sideways == ScreenSideways)
+                return;
+            ScreenSideways = sideways;
+            Main.Enqueue(() => ScreenTurned?.Invoke());
+        }
+
         /// <summary>Forgets the folder read from the environment (a test sets ALRAFEN_DEVICE_DIR anew).</summary>
         public static void Reset()
         {
             folder = null;
+            ScreenSideways = false;
             TakeShown();
             // a new main thread: the work and the async operations of the app that ran before end with it
             Main = new MainLoop { WaitingForUser = Main.WaitingForUser };

@@ -1,5 +1,5 @@
 // Stand-in of Xamarin.Essentials DeviceInfo, DeviceDisplay, Connectivity, FileSystem and Permissions:
-// the stand-in phone's own values (an Android phone, 1080x1920 at density 2.625, on Wi-Fi); the app's
+// the stand-in phone's own values (an Android phone, 1080x1920 at density 2.625 upright, on Wi-Fi); the app's
 // files and granted permissions live in the device folder. Not the real library.
 using System;
 using System.Collections.Generic;
@@ -56,9 +56,13 @@ namespace Xamarin.Essentials
 
     public static class DeviceDisplay
     {
-        /// <summary>The phone does not turn, so this is never raised.</summary>
+        static DeviceDisplay() => Phone.ScreenTurned += () => MainDisplayInfoChanged?.Invoke(null, new DisplayInfoChangedEventArgs());
+
+        /// <summary>Raised on the main thread when the screen turns.</summary>
         public static event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged;
-        public static DisplayInfo MainDisplayInfo { get; } = new DisplayInfo(1080, 1920, 2.625, DisplayOrientation.Portrait);
+        public static DisplayInfo MainDisplayInfo => Phone.ScreenSideways
+            ? new DisplayInfo(1920, 1080, 2.625, DisplayOrientation.Landscape)
+            : new DisplayInfo(1080, 1920, 2.625, DisplayOrientation.Portrait);
         public static bool KeepScreenOn { get; set; }
     }
 

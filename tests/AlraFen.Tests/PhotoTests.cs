@@ -185,6 +185,29 @@ namespace AlraFen.Tests
         }
 
         [Fact]
+        public void TheSlideshowTurnsWithThePhoneAndTheCountdownStaysUpright()
+        {
+            TestPhone.Start();
+            TestPhone.Do("date popDatePicker " + DateTime.Today.AddDays(12).ToString("yyyy-MM-dd"));
+            TestPhone.Do("tap YES");
+            TestPhone.Do("tap Done");
+            TestPhone.ClosePastDuePopUp(TestPhone.Do("back"));
+            TestPhone.Do("tap ☰");
+            Assert.Contains("Days Left: 12", TestPhone.Do("tap Full Screen Slideshow"));
+
+            var sideways = TestPhone.Do("rotate");
+            Assert.Contains(string.Join(Environment.NewLine, "Days", "Left", "12"), sideways);
+            Assert.DoesNotContain("Days Left: 12", sideways);
+            Assert.Contains("Days Left: 12", TestPhone.Do("rotate"));
+
+            TestPhone.Do("rotate");
+            Assert.Contains("(MainPageNew)", TestPhone.Do("tap Exit Slideshow"));
+            Assert.Equal(Xamarin.Essentials.DisplayOrientation.Portrait, Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Orientation);
+            TestPhone.Do("rotate");
+            Assert.Contains("the phone is sideways, the screen upright", TestPhone.Do("rotate"));
+        }
+
+        [Fact]
         public void PhotosSortDevicePhotosFirstThenUnlockedThenTheRestOnce()
         {
             var sorted = AlraFen.Images.MasterPhotos.SortPhotos(new[] { "a", "b", "c" }.ToList(), new[] { "/d/UDCUserPhotos/1.jpg" }.ToList(), new[] { "c" }.ToList());

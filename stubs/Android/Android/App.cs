@@ -23,6 +23,8 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public Android.Content.PM.LaunchMode LaunchMode { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; } = Android.Content.PM.ScreenOrientation.Unspecified;
+        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

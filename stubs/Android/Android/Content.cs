@@ -65,6 +65,11 @@ namespace Android.Content.PM
 
     public enum LaunchMode { Multiple = 0, SingleTop = 1 }
 
+    public enum ScreenOrientation { Unspecified = -1, Portrait = 1 }
+
+    [Flags]
+    public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
+
     public class PackageManager : Java.Lang.Object
     {
         /// <summary>The launcher intent for the app: its [Activity(MainLauncher = true)] class.</summary>

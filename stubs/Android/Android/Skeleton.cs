@@ -144,7 +144,9 @@ namespace Android.Content
 
 namespace Android.App
 {
+    using System.Reflection;
     using Android.Content;
+    using Android.Content.PM;
     using Android.Views;
 
     public class Activity : Context
@@ -152,6 +154,18 @@ namespace Android.App
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
         public Window Window { get; } = new Window();
+        ScreenOrientation? requestedOrientation;
+
+        /// <summary>The orientation the activity asks for: its [Activity] ScreenOrientation until it sets another. The screen follows the phone unless it is Portrait.</summary>
+        public ScreenOrientation RequestedOrientation
+        {
+            get => requestedOrientation ?? GetType().GetCustomAttribute<ActivityAttribute>()?.ScreenOrientation ?? ScreenOrientation.Unspecified;
+            set
+            {
+                requestedOrientation = value;
+                AndroidDevice.ScreenMayTurn();
+            }
+        }
 
         /// <summary>Called only for persistable activities, which the app has none of; hands on to OnCreate(Bundle).</summary>
         public virtual void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState) => OnCreate(savedInstanceState);
