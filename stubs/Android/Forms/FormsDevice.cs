@@ -45,6 +45,7 @@ namespace StandIn
             shown.Clear();
             promptText = null;
             Application.ClearCurrent();
+            Ticker.SetDefault(null);
             // the layout pass that the app before queued on its main thread went with it: Forms must not wait for it
             var statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
             typeof(Layout).GetField("s_relayoutInProgress", statics).SetValue(null, false);

@@ -88,12 +88,13 @@ namespace Xamarin.Forms.Platform.Android
     }
 
     /// <summary>Animation frames on the main thread, each a second of animation, so animations end promptly.</summary>
-    class FastTicker : Ticker
+    class FastTicker : Ticker, IDisposable
     {
         Timer timer;
         internal static bool Running;
         protected override void EnableTimer() { Running = true; timer = new Timer(_ => Phone.Main.Enqueue(() => SendSignals(1000)), null, 10, 10); }
         protected override void DisableTimer() { Running = false; timer?.Dispose(); }
+        public void Dispose() => DisableTimer(); // Ticker.SetDefault(null): the app's animations, endless ones too, end with it
     }
 
     class ScreenInfo : DeviceInfo
