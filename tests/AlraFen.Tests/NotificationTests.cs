@@ -19,11 +19,7 @@ namespace AlraFen.Tests
         static void PlanTrip(int days, string hotel = "YES")
         {
             CrossInAppBilling.RecordPurchaseForTest(null);
-            TestPhone.Start();
-            Do("date popDatePicker " + DateTime.Today.AddDays(days).ToString("yyyy-MM-dd"));
-            Do("tap " + hotel);
-            Do("tap Done");
-            TestPhone.ClosePastDuePopUp(Do("back"));
+            TestPhone.StartWithTrip(days, hotel);
             QuietHoursFrom(1); // the phone's clock stays outside the quiet hours
         }
 

@@ -15,6 +15,16 @@ namespace AlraFen.Tests
             return DeviceProgram.Start();
         }
 
+        /// <summary>Starts the app on a fresh device and answers its first-run questions (the trip in `days` days, the hotel answer); back on the countdown.</summary>
+        public static void StartWithTrip(int days, string hotel = "YES")
+        {
+            Start();
+            Do("date popDatePicker " + DateTime.Today.AddDays(days).ToString("yyyy-MM-dd"));
+            Do("tap " + hotel);
+            Do("tap Done");
+            ClosePastDuePopUp(Do("back"));
+        }
+
         /// <summary>A fresh device folder, for tests that call the app's code without starting it.</summary>
         public static void UseFreshFolder()
         {

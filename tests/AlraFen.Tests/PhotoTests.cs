@@ -187,11 +187,7 @@ namespace AlraFen.Tests
         [Fact]
         public void TheSlideshowTurnsWithThePhoneAndTheCountdownStaysUpright()
         {
-            TestPhone.Start();
-            TestPhone.Do("date popDatePicker " + DateTime.Today.AddDays(12).ToString("yyyy-MM-dd"));
-            TestPhone.Do("tap YES");
-            TestPhone.Do("tap Done");
-            TestPhone.ClosePastDuePopUp(TestPhone.Do("back"));
+            TestPhone.StartWithTrip(12);
             TestPhone.Do("tap ☰");
             Assert.Contains("Days Left: 12", TestPhone.Do("tap Full Screen Slideshow"));
 
