@@ -186,6 +186,9 @@ namespace AlraFen.Droid.Helpers
 			var moreInfoIntent = new Intent(Application.Context, typeof(MainActivity));
 			moreInfoIntent.PutExtra("renderNotificationName", blogNotification.NameId);
 			moreInfoIntent.PutExtra("NotificationTag", blogNotification.NameId);
+			// The category makes the intent distinct for each blog post, since extras alone do
+			// not make PendingIntents differ.
+			moreInfoIntent.AddCategory(blogNotification.NameId + "|" + notificationId);
 			moreInfoIntent.PutExtra("NotificationId", notificationId);
 
 			Android.App.TaskStackBuilder stackBuilder = Android.App.TaskStackBuilder.Create(Application.Context);
