@@ -139,7 +139,7 @@ namespace AlraFen.Droid
 
         public Task<bool> StartInterstitialAd()
         {
-            // With no loaded ad on the first call tcs is null and returning its task throws.
+            // With no loaded ad the call reports no reward at once.
             earnedReward = false;
             if (rewardedVideoAd.IsLoaded)
             {
@@ -147,6 +147,10 @@ namespace AlraFen.Droid
                 // request.
                 tcs = new TaskCompletionSource<bool>();
                 rewardedVideoAd.Show();
+            }
+            else
+            {
+                return Task.FromResult(false);
             }
 
             return tcs.Task;
