@@ -145,6 +145,9 @@ namespace AlraFen.Droid.Renderers
 
         void LoadTestBannerAd()
         {
+            triedMediumAds = true;
+            triedAllAds = true;
+
             AdRequest.Builder builder = new AdRequest.Builder();
             adView.AdUnitId = "ca-app-pub-3940256099942544/6300978111";
             builder.AddTestDevice("YOUR_TEST_DEVICE_ID");
