@@ -86,6 +86,8 @@ namespace AlraFen.Droid.Renderers
             // sample test unit, so real ad units are never requested there.
             if (Debugger.IsAttached || AppSettings.AdTestMode || IsGooglePreLaunchTestEnvironment())
             {
+                triedMediumAds |= adPayType == AdPayTypeEnum.Medium;
+                triedAllAds |= adPayType == AdPayTypeEnum.All;
                 this.LoadTestBannerAd();
             }
             else
