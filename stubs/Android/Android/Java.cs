@@ -108,6 +108,8 @@ namespace Java.Util.Regex
         internal readonly System.Text.RegularExpressions.Regex Regex;
         Pattern(string regex) { Regex = new System.Text.RegularExpressions.Regex(regex); }
         public static Pattern Compile(string regex) => new Pattern(regex);
+        /// <summary>A pattern that matches the text literally (escaped for the .NET regex the stand-in runs).</summary>
+        public static string Quote(string text) => System.Text.RegularExpressions.Regex.Escape(text);
     }
 
     public sealed class Matcher : Java.Lang.Object

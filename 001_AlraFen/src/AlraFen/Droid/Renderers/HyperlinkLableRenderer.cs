@@ -57,9 +57,9 @@ namespace AlraFen.Droid.Renderers
                     {
                         foreach (var link in hyperlinkLabelLinks)
                         {
-                            // The link text is compiled as a regex, so characters such as "." or
-                            // "(" act as pattern syntax.
-                            Pattern pattern = Pattern.Compile(link.Text);
+                            // The link text is quoted before compiling, so characters such as "." or
+                            // "(" match literally.
+                            Pattern pattern = Pattern.Compile(Pattern.Quote(link.Text));
                             // The match filter keeps only the occurrence at the link's own start
                             // offset, and the transform filter replaces the matched text with the
                             // link target.
