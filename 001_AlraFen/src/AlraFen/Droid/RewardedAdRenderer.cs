@@ -231,13 +231,16 @@ namespace AlraFen.Droid
             // The flag is reset on every call, so a reward from an earlier show cannot carry over.
             earnedReward = false;
 
-            // When no ad is loaded, the previous task is returned. That may be an already
-            // completed task, or null before the first successful show.
+            // When no ad is loaded, the returned task completes with false at once.
             if (rewardedVideoAd.IsLoaded)
             {
                 tcs = new TaskCompletionSource<bool>();
 
                 rewardedVideoAd.Show();
+            }
+            else
+            {
+                return Task.FromResult(false);
             }
 
             return tcs.Task;
