@@ -67,10 +67,15 @@ namespace AlraFen.Droid
             if (!rewardedVideoAd.IsLoaded)
             {
                 // High and medium sources load only for the trivia interstitial type; other types
-                // fall through them with no request.
+                // go straight to the all source.
                 if (currentAdType == AdTypeEnum.WhichCyteraForKidsInterstitial)
                 {
                     rewardedVideoAd.LoadAd("<ADMOB_TRIVIA_REWARDED_HIGH_AD_UNIT_ID>", new AdRequest.Builder().Build()); // WhichCyteraForKids Interstitial [ADMOB]
+                }
+                else
+                {
+                    triedMediumAds = true;
+                    LoadAllRewardedAd();
                 }
             }
         }
@@ -156,12 +161,16 @@ namespace AlraFen.Droid
 
         public Task<bool> StartRewardedVideoAd()
         {
-            // With no loaded ad on the first call tcs is null and returning its task throws.
+            // With no loaded ad the returned task completes with false.
             earnedReward = false;
             if (rewardedVideoAd.IsLoaded)
             {
                 tcs = new TaskCompletionSource<bool>();
                 rewardedVideoAd.Show();
+            }
+            else
+            {
+                return Task.FromResult(false);
             }
 
             return tcs.Task;
