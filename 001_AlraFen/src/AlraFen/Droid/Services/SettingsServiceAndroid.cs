@@ -132,7 +132,7 @@ namespace AlraFen.Droid.Services
 
                             if (AppSettings.FullApp
                                       && !AppSettings.AlreadySetPastNotificationsAfterAppSettingsChange3
-                                      && AppSettings.AppDownloadDate < DateTime.ParseExact("03/01/2020", "MM/dd/yyyy", null))
+                                      && AppSettings.AppDownloadDate < new DateTime(2020, 3, 1))
                             {
                                 NotificationHelper.ResetNotifications(); //reset notifications for new time
                                 NotificationAppService.GetPastNotifications();
@@ -426,16 +426,15 @@ namespace AlraFen.Droid.Services
         }
 
         /// <summary>
-        /// The stored date-time minus today's midnight gives a time of day. For example, stored
-        /// today at 22:00 gives 22:00:00. If the stored value is from an earlier day, the result
-        /// shifts by whole days: yesterday at 22:00 gives -02:00:00. A missing key gives the
+        /// The time of day of the stored date-time is returned. For example, stored at 22:00 on
+        /// any day gives 22:00:00. A missing key gives the
         /// current time of day. Text that can't be parsed throws, and this method has no catch.
         /// </summary>
         public TimeSpan GetTimeSpanProperty(string propertyName)
 
         {
             return (Convert.ToDateTime(Android.App.Application.Context.GetSharedPreferences("PREFERENCE_NAME", Android.Content.FileCreationMode.Private)
-                                                        .GetString(propertyName, DateTime.Now.ToString())) - DateTime.Now.Date);
+                                                        .GetString(propertyName, DateTime.Now.ToString())).TimeOfDay);
         }
 
         public string GetStringProperty(string propertyName)
