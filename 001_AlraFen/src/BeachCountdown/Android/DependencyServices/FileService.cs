@@ -16,9 +16,9 @@ namespace BeachCountdown.Android.DependencyServices
         /// </summary>
         public string SavePicture(string name, Stream data, string location = "temp")
         {
-            var root = Path.Combine(FileSystem.AppDataDirectory, location);
+            var root = System.IO.Path.Combine(FileSystem.AppDataDirectory, location);
             Directory.CreateDirectory(root);
-            var filePath = Path.Combine(root, name);
+            var filePath = System.IO.Path.Combine(root, name);
 
             // Length-sized buffer needs a seekable stream; a short Read leaves zero bytes at the
             // end.
