@@ -124,8 +124,11 @@ namespace CyteraTrivia
         {
             // The drawer closes before the action runs, so an action that navigates or shows an
             // alert starts from a closed drawer.
+            if (e.SelectedItem == null)
+                return;
             navigationDrawer.ToggleDrawer();
             var item = (MenuItem)((ListView)sender).SelectedItem;
+            ((ListView)sender).SelectedItem = null;
             item.MenuAction();
         }
 
