@@ -32,9 +32,13 @@ namespace CyteraTrivia
 
         async void BtnAdd_Clicked(System.Object sender, System.EventArgs e)
         {
-            // Convert.ToInt32 throws on empty or non-numeric text and returns 0 for null, so the
-            // Id field must hold a valid integer before adding.
-            await firebaseHelper.AddPerson(Convert.ToInt32(txtId.Text), txtName.Text);
+            // The Id field must hold a valid integer before adding; otherwise nothing is added.
+            if (!int.TryParse(txtId.Text, out var id))
+            {
+                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+                return;
+            }
+            await firebaseHelper.AddPerson(id, txtName.Text);
             // Fields are cleared only after the add completes, so a failing add leaves the input
             // in place.
             txtId.Text = string.Empty; txtName.Text = string.Empty;
@@ -47,7 +51,12 @@ namespace CyteraTrivia
         {
             // Shows the found person's values in the input fields, leaving them for a later update
             // or delete.
-            var Person = await firebaseHelper.GetPerson(Convert.ToInt32(txtId.Text));
+            if (!int.TryParse(txtId.Text, out var id))
+            {
+                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+                return;
+            }
+            var Person = await firebaseHelper.GetPerson(id);
             if (Person != null)
             {
                 txtId.Text = Person.PersonId.ToString();
@@ -64,7 +73,12 @@ namespace CyteraTrivia
         async void BtnUpdate_Clicked(System.Object sender, System.EventArgs e)
         {
             // The Id field selects which record gets the new name.
-            await firebaseHelper.UpdatePerson(Convert.ToInt32(txtId.Text), txtName.Text);
+            if (!int.TryParse(txtId.Text, out var id))
+            {
+                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+                return;
+            }
+            await firebaseHelper.UpdatePerson(id, txtName.Text);
             txtId.Text = string.Empty; txtName.Text = string.Empty;
             await DisplayAlert("Success", "Person Updated Successfully", "OK");
             var PersonList = await firebaseHelper.GetAllPersons();
@@ -74,7 +88,12 @@ namespace CyteraTrivia
         async void BtnDelete_Clicked(System.Object sender, System.EventArgs e)
         {
             // The fields are not cleared after deleting, unlike after adding or updating.
-            await firebaseHelper.DeletePerson(Convert.ToInt32(txtId.Text));
+            if (!int.TryParse(txtId.Text, out var id))
+            {
+                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+                return;
+            }
+            await firebaseHelper.DeletePerson(id);
             await DisplayAlert("Success", "Person Deleted Successfully", "OK");
             var PersonList = await firebaseHelper.GetAllPersons();
             lstPersons.ItemsSource = PersonList;
