@@ -83,21 +83,21 @@ namespace CyteraTrivia.Questions
                         {
                             new Choice()
                             {
-                                // All four choices here carry the same text as CorrectAnswer, so
-                                // any pick of this question matches it.
+                                // Only this choice carries the same text as CorrectAnswer, so
+                                // only this pick of this question matches it.
                                 Name = "Experimental Prototype Community of Tomorrow"
                             },
                             new Choice()
                             {
-                                Name = "Experimental Prototype Community of Tomorrow"
+                                Name = "Entertainment Park Center of Tomorrow"
                             },
                             new Choice()
                             {
-                                Name = "Experimental Prototype Community of Tomorrow"
+                                Name = "Experimental Planet Community of Technology"
                             },
                             new Choice()
                             {
-                                Name = "Experimental Prototype Community of Tomorrow"
+                                Name = "Exhibition Pavilion Complex of Tomorrow"
                             }
                         },
                         CorrectAnswer = "Experimental Prototype Community of Tomorrow"
