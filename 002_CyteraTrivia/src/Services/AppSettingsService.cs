@@ -10,9 +10,8 @@ namespace CyteraTrivia.Services
     {
         public static void InitializeSettingIfFirstUse()
         {
-            // The download date is written on every launch except the very first one, overwriting
-            // the previous value each time.
-            if (!VersionTracking.IsFirstLaunchEver)
+            // The download date is written only on the very first launch and kept afterwards.
+            if (VersionTracking.IsFirstLaunchEver)
             {
                 AppSettings.AppDownloadDate = DateTime.Now;
             }
