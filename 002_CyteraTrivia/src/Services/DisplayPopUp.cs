@@ -829,7 +829,12 @@ namespace CyteraTrivia.Services
         /// </summary>
         public static async void TimedMessage(AbsoluteLayout pageContent, string color, string message)
         {
-            tcsBool = new TaskCompletionSource<bool>();
+            // A bool popup that is still pending keeps its source in the field.
+            var timedTcs = new TaskCompletionSource<bool>();
+            if (tcsBool == null || tcsBool.Task.IsCompleted)
+            {
+                tcsBool = timedTcs;
+            }
 
             ContentView contentView = NewContentView();
             contentView.BackgroundColor = Color.Transparent;
@@ -870,8 +875,11 @@ namespace CyteraTrivia.Services
 
             // Completed only after the fade-out ends, so PopUpIsOpen stays true until the message
             // has fully faded.
-            tcsBool.SetResult(true);
-            tcsBool = null;
+            timedTcs.TrySetResult(true);
+            if (tcsBool == timedTcs)
+            {
+                tcsBool = null;
+            }
 
             pageContent.Children.Remove(contentView);
         }
