@@ -65,7 +65,14 @@ namespace CyteraTrivia.Services.DisplayPopUpViews
                     GameCategory = CurrentRound.GameCategory,
                     GameMode = CurrentRound.GameMode
                 };
-                await FirebaseHelper.AddTopScore(newTopScore);
+                try
+                {
+                    await FirebaseHelper.AddTopScore(newTopScore);
+                }
+                catch (Exception ex)
+                {
+                    Microsoft.AppCenter.Crashes.Crashes.TrackError(ex);
+                }
             }
         }
 
