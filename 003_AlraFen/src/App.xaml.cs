@@ -19,6 +19,8 @@ namespace AlraFen
 {
     public partial class App : Application
     {
+        private static bool pushHandlerAttached;
+
         /// <summary>
         /// Startup runs in order: licence, XAML resources, theme and font overrides, settings
         /// migration, then page choice. A non-blank renderNotificationName means the app was opened
@@ -142,11 +144,11 @@ namespace AlraFen
 
         protected override void OnStart()
         {
-            // The push handler is attached only while App Center is not yet configured, which
-            // keeps it from being registered a second time when the app was launched from a tapped
-            // notification.
-            if (!AppCenter.Configured)
+            // The push handler is attached only once per process, which keeps it from being
+            // registered a second time.
+            if (!pushHandlerAttached)
             {
+                pushHandlerAttached = true;
                 Microsoft.AppCenter.Push.Push.PushNotificationReceived += (sender, e) =>
                 {
                     NotificationDetailsModel nD = new NotificationDetailsModel
