@@ -59,6 +59,8 @@ namespace AlraFen
                     var properties = new Dictionary<string, string> { { "_cameFromNotification", _cameFromNotification.ToString() } };
                     Analytics.TrackEvent("DetailsListTabbedPage NULL", properties);
                 }
+
+                _cameFromNotification = false;
             }
         }
     }
