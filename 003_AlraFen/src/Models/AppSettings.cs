@@ -484,8 +484,14 @@ namespace AlraFen.Models
             {
                 AppSettingsService.SetBool(nameof(SelectedSlideshowIntervalChanged), value);
                 // Every assignment, true or false, asks the widget to refresh its background
-                // picture. Unlike the other widget calls, this one is not wrapped in a try.
-                DependencyService.Get<IUpdateWidget>().UpdateBackgroundPicture();
+                // picture. A widget failure is ignored, so the flag is still saved.
+                try
+                {
+                    DependencyService.Get<IUpdateWidget>().UpdateBackgroundPicture();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
