@@ -166,6 +166,8 @@ namespace AlraFen
                         };
                     Microsoft.AppCenter.Analytics.Analytics.TrackEvent("NotificationDetailsPage NULL 143", eventDictionary);
                 }
+
+                _cameFromNotification = false;
             }
 
             // Product details are requested each time the page appears.
