@@ -85,7 +85,7 @@ namespace AlraFen.Notifications.DWorldNotifications.OnSite
 
         public override string Name => "Tomorrow is the last day to customize your magic band";
 
-        public override bool DaysBeforeIsCalculated => true;
+        public override bool DaysBeforeIsCalculated => false;
 
         public override int DaysBefore => 12;
 
