@@ -99,7 +99,7 @@ namespace AlraFen.Notifications
                 // Otherwise the window wraps midnight, e.g. 22:00–07:00 allows only times strictly
                 // between 07:00 and 22:00. Equal start and finish land here and allow every time
                 // except that instant.
-                return (noNotifyFinish < TimeNow && TimeNow < noNotifyStart);
+                return (noNotifyFinish < TimeNow && TimeNow < noNotifyStart) || (noNotifyStart == noNotifyFinish && TimeNow != noNotifyStart);
             }
         }
 
