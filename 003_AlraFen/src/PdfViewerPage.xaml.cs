@@ -38,12 +38,12 @@ namespace AlraFen
         void DownloadPdf_Clicked(object sender, EventArgs e)
         {
             var myDocumentPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-            var testFileName = "SampleTest.png";
+            var testFileName = PdfSettings.PdfFileNameWithExtension;
             var testFileDestination = Path.Combine(myDocumentPath, testFileName);
 
-            // File.Copy without overwrite throws if the destination already exists, so a second
-            // tap fails.
-            File.Copy(PdfSettings.PackingListPdfFilePath, testFileDestination);
+            // File.Copy with overwrite replaces an existing destination, so a second
+            // tap succeeds.
+            File.Copy(PdfSettings.PackingListPdfFilePath, testFileDestination, true);
         }
 
         void myBackButton_Clicked(object sender, EventArgs e)
