@@ -141,6 +141,8 @@ namespace AlraFen
                     DisplayPopUp.GeneralOk((AbsoluteLayout)Content, "New Photos!", "New photos have been added for your enjoyment!", "Close");
                     Analytics.TrackEvent("ReceivedNewPhotosPopUp");
                 }
+
+                RenderNotificationName = "";
             }
         }
 
