@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using AlraFen.Images;
 using AlraFen.Models;
@@ -81,13 +82,13 @@ namespace AlraFen.Services
             if (AppSettings.ResetVariablesDueToUpdateComplete == false)
             {
                 //Check if app downloaded before this date, and if so, let's clear out.
-                if (AppSettings.AppDownloadDate < DateTime.ParseExact("02/01/2020", "MM/dd/yyyy", null))
+                if (AppSettings.AppDownloadDate < DateTime.ParseExact("02/01/2020", "MM/dd/yyyy", CultureInfo.InvariantCulture))
                 {
                     ClearOutOldPhotos();
                 }
 
                 //Check if app downloaded before this date, and if so, let's default New Blog notifications to true.
-                if (AppSettings.AppDownloadDate <  DateTime.ParseExact("03/02/2021", "MM/dd/yyyy", null))
+                if (AppSettings.AppDownloadDate <  DateTime.ParseExact("03/02/2021", "MM/dd/yyyy", CultureInfo.InvariantCulture))
                 {
                     AppSettings.SendNewBlogPostNotifications = true;
                 }
@@ -311,8 +312,8 @@ namespace AlraFen.Services
         {
             // The fixed date acts as a marker for "no value stored". A missing key returns it, and
             // it maps back to null. A real date equal to it would also read back as null.
-            var temp = Preferences.Get(propertyName, DateTime.ParseExact("11/01/2011", "MM/dd/yyyy", null));
-            if (temp == DateTime.ParseExact("11/01/2011", "MM/dd/yyyy", null))
+            var temp = Preferences.Get(propertyName, DateTime.ParseExact("11/01/2011", "MM/dd/yyyy", CultureInfo.InvariantCulture));
+            if (temp == DateTime.ParseExact("11/01/2011", "MM/dd/yyyy", CultureInfo.InvariantCulture))
             {
                 return null;
             }
