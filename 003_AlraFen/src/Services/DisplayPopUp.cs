@@ -1062,8 +1062,12 @@ namespace AlraFen.Services
         public static async void TimedMessage(AbsoluteLayout pageContent, string color, string message)
         {
             // Replacing tcsBool here makes PopUpIsOpen report true while the notice is on screen.
-            // It also means a concurrent bool popup's source is no longer held in the field.
-            tcsBool = new TaskCompletionSource<bool>();
+            // A bool popup that is still pending keeps its source in the field.
+            TaskCompletionSource<bool> noticeTcs = new TaskCompletionSource<bool>();
+            if (tcsBool == null || tcsBool.Task.IsCompleted)
+            {
+                tcsBool = noticeTcs;
+            }
 
             ContentView contentView = NewContentView();
             contentView.BackgroundColor = Color.Transparent;
@@ -1096,7 +1100,7 @@ namespace AlraFen.Services
             await frame.FadeTo(0, 1000);
             // The source completes before the overlay is removed, so PopUpIsOpen turns false just
             // as the notice disappears.
-            tcsBool.TrySetResult(true);
+            noticeTcs.TrySetResult(true);
             pageContent.Children.Remove(contentView);
         }
 
