@@ -241,9 +241,7 @@ namespace AlraFen.Services
 						}
 						if (!AppSettingsService.GetBool("FirstTimeUseQuestionsAnsweredConverted"))
 						{
-							// Writes to AppliedThemeCardHexNumber, overwriting the value migrated
-							// just above.
-							AppSettings.AppliedThemeCardHexNumber = GetStringProperty("FirstTimeUseQuestionsAnswered");
+							AppSettingsService.SetBool("FirstTimeUseQuestionsAnswered", GetBoolProperty("FirstTimeUseQuestionsAnswered"));
 							AppSettingsService.SetBool("FirstTimeUseQuestionsAnsweredConverted", true);
 						}
 
