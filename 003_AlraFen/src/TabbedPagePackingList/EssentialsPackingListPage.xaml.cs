@@ -316,13 +316,13 @@ namespace AlraFen.TabbedPagePackingList
 
             // AllGroups is appended after the store so that UpdateListContent includes the new
             // group at the end.
-            AllGroups.Add(new PackingItemGroup(PageId, result));
+            AllGroups.Add(new PackingItemGroup(PageId, result) { Expanded = true });
             if (!AppSettings.FullApp)
             {
                 AppSettings.RewardedAdPackingListCredits--;
             }
             UpdateListContent();
-            // The new group is last and starts collapsed, so its first row is assumed to exist.
+            // The new group is last and starts expanded, so its "Add Item" row is its first row.
             // This scroll depends on that row being present.
             GroupedListView.ScrollTo(ExpandedGroups[ExpandedGroups.Count - 1][0], ExpandedGroups[ExpandedGroups.Count - 1], ScrollToPosition.Start, true);
         }
