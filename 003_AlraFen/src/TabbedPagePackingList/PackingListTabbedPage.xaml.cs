@@ -39,6 +39,7 @@ namespace AlraFen.TabbedPagePackingList
                     // a page opened by a notification lands on the main page instead of leaving
                     // the app.
                     Navigation.InsertPageBefore(new MainPageNew(), Navigation.NavigationStack.First());
+                    RenderNotificationName = "";
                 }
             }
         }
