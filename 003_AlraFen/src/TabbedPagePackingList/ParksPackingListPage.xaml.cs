@@ -228,7 +228,7 @@ namespace AlraFen.TabbedPagePackingList
             // A row's Add Item button carries its PackingItem and preselects that group; the
             // bottom bar button binds to the page context, so the cast yields null and no group is
             // preselected.
-            var packingItem = btnAdd.CommandParameter as PackingItem;
+            var packingItem = btnAdd?.CommandParameter as PackingItem;
 
             if (packingItem != null)
             {
