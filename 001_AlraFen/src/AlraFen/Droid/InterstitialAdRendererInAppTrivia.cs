@@ -145,8 +145,7 @@ namespace AlraFen.Droid
 
         public Task<bool> StartInterstitialAd()
         {
-            // If no ad is loaded, tcs stays as before; on the first call it is null and this
-            // throws.
+            // With no loaded ad the returned task completes with false at once.
             earnedReward = false;
             if (rewardedVideoAd.IsLoaded)
             {
@@ -154,6 +153,10 @@ namespace AlraFen.Droid
                 // request.
                 tcs = new TaskCompletionSource<bool>();
                 rewardedVideoAd.Show();
+            }
+            else
+            {
+                return Task.FromResult(false);
             }
 
             return tcs.Task;
