@@ -6,6 +6,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Push;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -99,7 +100,7 @@ namespace AlraFen.Models
                 //Because Logging is not enabled for old version, I do not know if there are any users out there that still have the settings.
                 //AppDownloadDate must just have been added for the new version. 3/30/2020 is the day the app was last uploaded to the maket. Initial release 3.3 is the last version uploaded with this setting not being used.
 
-                var dtAlreadyConvertedSettingsToAppSettingsCompare = DateTime.ParseExact("03/30/2020", "MM/dd/yyyy", null);
+                var dtAlreadyConvertedSettingsToAppSettingsCompare = DateTime.ParseExact("03/30/2020", "MM/dd/yyyy", CultureInfo.InvariantCulture);
 
                 // If the app was downloaded on or after the cutoff date, this getter returns true
                 // without reading storage.

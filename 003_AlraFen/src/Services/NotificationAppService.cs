@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using AlraFen.Enums;
 using AlraFen.Interfaces;
@@ -87,14 +88,14 @@ namespace AlraFen.Services
             // get the update notes.
             if (AppSettings.AppDownloadDate >= DateTime.ParseExact("06/05/2021",
                                      "MM/dd/yyyy",
-                                     null))
+                                     CultureInfo.InvariantCulture))
             {
                 notifications.Add(new CyteraParkPass());
             }
 
             if (AppSettings.AppDownloadDate < DateTime.ParseExact("04/15/2021",
                                      "MM/dd/yyyy",
-                                     null))
+                                     CultureInfo.InvariantCulture))
             {
                 notifications.Add(new Update01132021());
             }
@@ -136,7 +137,7 @@ namespace AlraFen.Services
 
             if (AppSettings.AppDownloadDate < DateTime.ParseExact("04/17/2021",
                  "MM/dd/yyyy",
-                 null))
+                 CultureInfo.InvariantCulture))
             {
                 notifications.Add(new Update04062021());
             }
@@ -222,7 +223,7 @@ namespace AlraFen.Services
                     //cleanup notifications added prior to update 4
                     if (AppSettings.FullApp && !AppSettings.AlreadySetPastNotificationsAfterAppSettingsChange4 && AppSettings.AppDownloadDate < DateTime.ParseExact("03/01/2020",
                                                  "MM/dd/yyyy",
-                                                 null))
+                                                 CultureInfo.InvariantCulture))
                     {
                         GetPastNotifications();
                         AppSettings.AlreadySetPastNotificationsAfterAppSettingsChange4 = true;
@@ -561,7 +562,7 @@ namespace AlraFen.Services
                         // Unless the debug flag is set, only posts published after the fixed
                         // cutoff and on or after the install date are kept, so a new install does
                         // not get the old archive.
-                        posts = posts.Where(w => w.PublishDate > DateTime.ParseExact("10/01/2020", "MM/dd/yyyy", null) && w.PublishDate >= AppSettings.AppDownloadDate);
+                        posts = posts.Where(w => w.PublishDate > DateTime.ParseExact("10/01/2020", "MM/dd/yyyy", CultureInfo.InvariantCulture) && w.PublishDate >= AppSettings.AppDownloadDate);
                     }
 
                     if (posts.Any())
