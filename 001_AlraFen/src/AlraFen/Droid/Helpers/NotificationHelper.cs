@@ -78,7 +78,7 @@ namespace AlraFen.Droid.Helpers
 			NotificationManager notificationManager = Application.Context.GetSystemService(Context.NotificationService) as NotificationManager;
 
 			// The notification type's enum value is the notification id and the pending-intent
-			// request code, so two notifications of the same type replace each other.
+			// request code; the tag keeps two notifications of the same type apart.
 			var notificationId = (int)notification.NotificationType;
 
 			// add a push action, to show more info on push tap
@@ -87,6 +87,8 @@ namespace AlraFen.Droid.Helpers
 			// NotificationTag and NotificationId together identify the posted notification,
 			// matching the tag and id passed to Notify.
 			moreInfoIntent.PutExtra("NotificationTag", notification.NameId);
+			// The category makes the intent distinct for each notification of the same type.
+			moreInfoIntent.AddCategory(notification.NameId + "|" + notificationId);
 			moreInfoIntent.PutExtra("NotificationId", notificationId);
 
 			Android.App.TaskStackBuilder stackBuilder = Android.App.TaskStackBuilder.Create(Application.Context);
