@@ -362,7 +362,7 @@ namespace AlraFen.TabbedPagePackingList
 
             // The new group is appended last, which the scroll below relies on by targeting the
             // final group.
-            AllGroups.Add(new PackingItemGroup(PageId, result));
+            AllGroups.Add(new PackingItemGroup(PageId, result) { Expanded = true });
 
             if(!AppSettings.FullApp)
             {

@@ -330,7 +330,7 @@ namespace AlraFen.TabbedPagePackingList
 
             // The new group is appended last, so after the rebuild it is the last entry of
             // ExpandedGroups.
-            AllGroups.Add(new PackingItemGroup(PageId, result));
+            AllGroups.Add(new PackingItemGroup(PageId, result) { Expanded = true });
 
             if (!AppSettings.FullApp)
             {
