@@ -182,7 +182,7 @@ namespace AlraFen.TabbedPagePackingList
             tempEventArgs = e;
 
             //this is to determine who fired add item. if it is from the group view cell then there will be a paramter if it is from the add item view cell then there will not be
-            var packingItem = (sender as Button).CommandParameter as PackingItem;
+            var packingItem = (sender as Button)?.CommandParameter as PackingItem;
 
             if (packingItem != null)
             {
