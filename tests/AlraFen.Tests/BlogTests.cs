@@ -131,11 +131,13 @@ namespace AlraFen.Tests
                 Assert.Matches("AlarmCreateBlogNotificationsReceiver at [-0-9]+ 15:00 every 1 d", TestPhone.Do("alarms"));
                 // the 15:00 alarm stores the new posts; the half-hourly one posts one a time, after 15:00 the app's release news first
                 var posted = "";
-                for (var i = 0; i < 12 && !posted.Contains("Fresh Park Hours"); i++)
+                for (var i = 0; i < 12 && !(posted.Contains("Fresh Park Hours") && posted.Contains("New Ride Opens")); i++)
                 {
                     TestPhone.Do("fire");
                     posted = TestPhone.Do("notifications");
                 }
+                var ride = posted.Split(Environment.NewLine).Single(l => l.Contains("New Ride Opens"));
+                Assert.Contains("opened: " + blog.Url + "ride", TestPhone.Do("open " + ride.Split('.')[0])); // each post's tap opens that post
                 var note = posted.Split(Environment.NewLine).Single(l => l.Contains("Fresh Park Hours"));
                 Assert.EndsWith(". Fresh Park Hours: Longer hours this summer....Tap To Read More (picture) [More Info]", note);
                 var opened = TestPhone.Do("open " + note.Split('.')[0]);
