@@ -81,6 +81,17 @@ namespace AlraFen.Tests
         }
 
         [Fact]
+        public void QuietHoursThatStartAndEndAtOneTimeHoldNothingBack()
+        {
+            PlanTrip(10);
+            Premium();
+            QuietHoursFrom(1);
+            AppSettings.NoNotifyFinish = AppSettings.NoNotifyStart;
+            Do("fire");
+            Assert.Contains("1. Set up My Cytera Experience:", Do("notifications"));
+        }
+
+        [Fact]
         public void RemindersFollowTheHotelChoice()
         {
             PlanTrip(75, "NO");

@@ -114,8 +114,13 @@ namespace AlraFen.Tests
             Assert.Contains("| Treats (0) |", screen);
             Assert.DoesNotContain("Snacks", screen);
 
+            TestPhone.Do("tap Treats (0) > expanded_blue.png");
             Assert.Contains("Delete Packing Group?", TestPhone.Do("tap Treats (0) > image 🗑"));
             Assert.DoesNotContain("Treats", TestPhone.Do("tap Delete"));
+
+            TestPhone.Do("tap Add Group"); // added again, the group collapsed before its delete opens expanded
+            TestPhone.Do("type Group Name Treats");
+            Assert.Contains("[expanded_blue.png] | Treats (0) |", TestPhone.Do("tap Add Packing List Group"));
         }
 
         [Fact]

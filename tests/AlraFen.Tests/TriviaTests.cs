@@ -192,6 +192,8 @@ namespace AlraFen.Tests
                 TestPhone.Do("tap Version:");
             Assert.Contains("Debugger Stuff", TestPhone.Do("tap Version:"));
             TestPhone.Do("tap Firebase");
+            Assert.Contains("Please enter a numeric Id", TestPhone.Do("tap Add")); // an empty Id adds nothing
+            TestPhone.Do("answer OK");
 
             TestPhone.Do("type Id 7");
             TestPhone.Do("type Name Ann");
@@ -210,6 +212,14 @@ namespace AlraFen.Tests
             Assert.Contains("Person Deleted Successfully", TestPhone.Do("tap Delete"));
             Assert.DoesNotContain("| 7", TestPhone.Do("answer OK"));
             Assert.Empty(new FirebaseClient("https://trivia-scores.example/").Child("Persons").OnceAsync<Person>().Result);
+        }
+
+        [Fact]
+        public void AMenuEntryWorksAgainWhenChosenASecondTime()
+        {
+            OpenTrivia();
+            TestPhone.Do("tap Menu");
+            Assert.Contains("email to ", TestPhone.Do("tap Email Developer"));
         }
 
         [Fact]
