@@ -61,25 +61,25 @@ namespace AlraFen
             AppSettingsService.ConvertOldStuffToNewStuff();
             // The handler casts MainPage to NavigationPage; every MainPage set in this constructor
             // is one, so the cast holds for pages chosen here.
-            MessagingCenter.Subscribe<object, string>(this, "Push", async (sender, favoriteID) =>
+            MessagingCenter.Subscribe<object, string>(this, "Push", async (sender, notificationNameId) =>
             {                
                 // Unlike the tapped-launch branch below, "Update04062021" and "UpdateTriviaAnyone"
                 // are not matched here and fall through to NotificationDetailsPage.
-                if (favoriteID == "Update11112019" || favoriteID == "Update01132021")
+                if (notificationNameId == "Update11112019" || notificationNameId == "Update01132021")
                 {
-                    await (MainPage as NavigationPage).PushAsync(new PhotoGridPage(favoriteID), true);
+                    await (MainPage as NavigationPage).PushAsync(new PhotoGridPage(notificationNameId), true);
                 }
-                else if (favoriteID.Contains(" "))
+                else if (notificationNameId.Contains(" "))
                 {
-                    await (MainPage as NavigationPage).PushAsync(new BlogRssFeedPage(favoriteID), true);
+                    await (MainPage as NavigationPage).PushAsync(new BlogRssFeedPage(notificationNameId), true);
                 }
-                else if (favoriteID == "NewFeaturePrintableLists")
+                else if (notificationNameId == "NewFeaturePrintableLists")
                 {
-                    await (MainPage as NavigationPage).PushAsync(new PackingListTabbedPage(favoriteID), true);
+                    await (MainPage as NavigationPage).PushAsync(new PackingListTabbedPage(notificationNameId), true);
                 }
                 else
                 {
-                    await (MainPage as NavigationPage).PushAsync(new NotificationDetailsPage(null, favoriteID, comingFromNotification: true), true);
+                    await (MainPage as NavigationPage).PushAsync(new NotificationDetailsPage(null, notificationNameId, comingFromNotification: true), true);
                 }
             });
 

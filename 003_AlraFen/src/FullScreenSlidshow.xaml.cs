@@ -128,9 +128,9 @@ namespace AlraFen
         /// <summary>
         /// Called when an intro animation finishes
         /// </summary>
-        /// <param name="one"></param>
-        /// <param name="two"></param>
-        public void DoneDone(double one, bool two)
+        /// <param name="value"></param>
+        /// <param name="cancelled"></param>
+        public void IntroAnimationFinished(double value, bool cancelled)
         {
         }
         
@@ -220,7 +220,7 @@ namespace AlraFen
             animation.Add(0.2, 0.8, moveFingerAnimation);
             // The animation ticks every 10 ms over 1500 ms. The repeat callback returns true, so
             // it loops until aborted.
-            animation.Commit(this, "swipeLeftAnimation", 10, 1500, null, (v, c) => DoneDone(v, c), () => true);
+            animation.Commit(this, "swipeLeftAnimation", 10, 1500, null, (v, c) => IntroAnimationFinished(v, c), () => true);
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace AlraFen
             Animation animation = new Animation();
             Animation moveFingerAnimation = new Animation(v => IntroFinger.TranslationX = v, -50, 50);
             animation.Add(0.2, 0.8, moveFingerAnimation);
-            animation.Commit(this, "swipeRightAnimation", 10, 1500, null, (v, c) => DoneDone(v, c), () => true);
+            animation.Commit(this, "swipeRightAnimation", 10, 1500, null, (v, c) => IntroAnimationFinished(v, c), () => true);
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace AlraFen
             animation.Add(0.5, 0.6, opacityAnimation2);
             animation.Add(0.5, 0.6, opacityAnimation3);
             animation.Add(0, 0.1, opacityAnimation4);
-            animation.Commit(this, "tapAnimation", 10, 1500, null, (v, c) => DoneDone(v, c), () => true);
+            animation.Commit(this, "tapAnimation", 10, 1500, null, (v, c) => IntroAnimationFinished(v, c), () => true);
         }
 
         /// <summary>

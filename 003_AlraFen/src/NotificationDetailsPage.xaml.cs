@@ -307,13 +307,13 @@ namespace AlraFen
         /// </summary>
         public string GetDisclamer()
         {
-            var showDisclamer = new List<string>
+            var hideDisclamerFor = new List<string>
             {
                 "ExciteYourGoingToCytera",
                 "ExciteOnlyOneDayLeft"
             };
 
-            if (showDisclamer.Contains(_notificationDetail.NameId) || AppSettings.CurrentAppNameEnum != AppNameEnum.CountdownToTheMouse)
+            if (hideDisclamerFor.Contains(_notificationDetail.NameId) || AppSettings.CurrentAppNameEnum != AppNameEnum.CountdownToTheMouse)
             {
                 return string.Empty;
             }

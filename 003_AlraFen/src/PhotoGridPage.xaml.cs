@@ -123,11 +123,11 @@ namespace AlraFen
                 {
                     // The navigation stack was empty here, so the notification name is logged to
                     // analytics for diagnosis.
-                    Dictionary<string, string> x = new Dictionary<string, string>()
+                    Dictionary<string, string> properties = new Dictionary<string, string>()
                     {
                         { "_cameFromNotification", RenderNotificationName }
                     };
-                    Analytics.TrackEvent("PhotoGridPage NULL 145", x);
+                    Analytics.TrackEvent("PhotoGridPage NULL 145", properties);
                 }
 
                 if (RenderNotificationName == "Update01132021")
@@ -236,7 +236,7 @@ namespace AlraFen
         public void CreateImageCells()
         {
             imageCells = new List<ImageCellModel>();
-            ImageSource test = Xamarin.Forms.ImageSource.FromResource($"AlraFen.Images.CheckMarkBlack.png");
+            ImageSource checkMark = Xamarin.Forms.ImageSource.FromResource($"AlraFen.Images.CheckMarkBlack.png");
             ImageSource emptyBox = Xamarin.Forms.ImageSource.FromResource($"AlraFen.Images.EmptyCheckbox.png");
 
             List<string> masterPhotoList = AppSettings.MasterPhotoList;
@@ -281,7 +281,7 @@ namespace AlraFen
                     SlideshowEnabled = switchSlideshow.IsToggled,
                     ImageName = photoName,
                     ImageSource = imageSource,
-                    CheckMarkSource = test,
+                    CheckMarkSource = checkMark,
                     EmptyCheckboxSource = emptyBox,
                     BorderColor = borderColor,
                     IsUserDevicePhoto = userDevicePhoto,

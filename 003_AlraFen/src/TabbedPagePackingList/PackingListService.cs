@@ -473,7 +473,7 @@ namespace AlraFen.TabbedPagePackingList
         /// </summary>
         public static ObservableCollection<PackingItemGroup> GetAll3ListsGroupsWithItems()
         {
-            var AllGroups1 = new ObservableCollection<PackingItemGroup>();
+            var groups = new ObservableCollection<PackingItemGroup>();
           
             var all3ListGroups = PackingListService.GetAll3ListsGroupNames();
             foreach (var g in all3ListGroups)
@@ -495,9 +495,9 @@ namespace AlraFen.TabbedPagePackingList
                     };
                     newGroup.Add(packingItem);
                 }
-                AllGroups1.Add(newGroup);
+                groups.Add(newGroup);
             }
-            return AllGroups1;
+            return groups;
         }
 
         /// <summary>
@@ -505,20 +505,20 @@ namespace AlraFen.TabbedPagePackingList
         /// </summary>
         public static ObservableCollection<PackingItemGroup> GetAll3ListsGroupNames()
         {
-            var AllGroups1 = new ObservableCollection<PackingItemGroup>();
+            var groups = new ObservableCollection<PackingItemGroup>();
             foreach (var item in PackingListService.GetPackingGroups("EssentialsPackingListPage"))
             {
-                AllGroups1.Add(new PackingItemGroup("EssentialsPackingListPage", item));
+                groups.Add(new PackingItemGroup("EssentialsPackingListPage", item));
             }
             foreach (var item in PackingListService.GetPackingGroups("TravelPackingListPage"))
             {
-                AllGroups1.Add(new PackingItemGroup("TravelPackingListPage", item));
+                groups.Add(new PackingItemGroup("TravelPackingListPage", item));
             }
             foreach (var item in PackingListService.GetPackingGroups("ParksPackingListPage"))
             {
-                AllGroups1.Add(new PackingItemGroup("ParksPackingListPage", item));
+                groups.Add(new PackingItemGroup("ParksPackingListPage", item));
             }
-            return AllGroups1;
+            return groups;
         }
     }
 }

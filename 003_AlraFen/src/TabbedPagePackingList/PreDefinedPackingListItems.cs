@@ -58,11 +58,11 @@ namespace AlraFen.TabbedPagePackingList
 
             // Each element of the outer list is one page's collection of groups; only the group
             // names are read, and the items inside each group are ignored.
-            foreach (var pageTimes in GetAllGroupsAndItems())
+            foreach (var pageGroups in GetAllGroupsAndItems())
             {
-                foreach (var pgc in pageTimes)
+                foreach (var group in pageGroups)
                 {
-                    lst.Add(new PreFillListItemsModel {GroupName = pgc.GroupName});
+                    lst.Add(new PreFillListItemsModel {GroupName = group.GroupName});
                 }
             }
 

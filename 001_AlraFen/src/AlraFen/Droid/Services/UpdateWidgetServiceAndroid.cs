@@ -203,20 +203,20 @@ namespace AlraFen.Droid.Services
 		{
             AppWidgetManager appWidgetManager = GetInstance(Android.App.Application.Context);
 
-            ComponentName theWidget1 = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(WidgetVertical)).Name);
-            var appWidgetIds1 = appWidgetManager.GetAppWidgetIds(theWidget1);
+            ComponentName verticalWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(WidgetVertical)).Name);
+            var verticalWidgetIds = appWidgetManager.GetAppWidgetIds(verticalWidget);
 
             var boolIsInUse = false;
 
-            foreach (var widget in appWidgetIds1)
+            foreach (var widget in verticalWidgetIds)
                 boolIsInUse = true;
 
             if(!boolIsInUse)
             {
-                ComponentName theWidget2 = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(WidgetHorizontal)).Name);
-                var appWidgetIds2 = appWidgetManager.GetAppWidgetIds(theWidget2);
+                ComponentName horizontalWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(WidgetHorizontal)).Name);
+                var horizontalWidgetIds = appWidgetManager.GetAppWidgetIds(horizontalWidget);
 
-                foreach (var widget in appWidgetIds2)
+                foreach (var widget in horizontalWidgetIds)
                     boolIsInUse = true;
             }
 
