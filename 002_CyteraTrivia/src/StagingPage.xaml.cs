@@ -124,11 +124,11 @@ namespace CyteraTrivia
                 scoreFormat = "P";
             }
 
-            List<TopBaseModel> topYearScores = await firebaseService.GetTopScoresByTimeFrameAsync(GameCategory, GameMode, TimeFrameEnum.AllTime, 3, topScores);
+            List<TopBaseModel> topAllTimeScores = await firebaseService.GetTopScoresByTimeFrameAsync(GameCategory, GameMode, TimeFrameEnum.AllTime, 3, topScores);
             // Exactly three entries are indexed, so each list must hold at least three items.
-            lblFirstNameAndScoreAllTime.Text = topYearScores[0].Name + "(" + topYearScores[0].Score.ToString(scoreFormat) + ")";
-            lblSecondNameAndScoreAllTime.Text = topYearScores[1].Name + "(" + topYearScores[1].Score.ToString(scoreFormat) + ")";
-            lblThirdNameAndScoreAllTime.Text = topYearScores[2].Name + "(" + topYearScores[2].Score.ToString(scoreFormat) + ")";
+            lblFirstNameAndScoreAllTime.Text = topAllTimeScores[0].Name + "(" + topAllTimeScores[0].Score.ToString(scoreFormat) + ")";
+            lblSecondNameAndScoreAllTime.Text = topAllTimeScores[1].Name + "(" + topAllTimeScores[1].Score.ToString(scoreFormat) + ")";
+            lblThirdNameAndScoreAllTime.Text = topAllTimeScores[2].Name + "(" + topAllTimeScores[2].Score.ToString(scoreFormat) + ")";
 
             // All-time results finish first, so their shimmer stops before the weekly load begins.
             LeaderBoardShimmerViewAllTime.IsActive = false;

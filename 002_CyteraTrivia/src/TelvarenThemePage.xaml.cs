@@ -204,9 +204,9 @@ namespace CyteraTrivia
         #region Set Question/Screen Up
         public void SetQuestionsForCategory(GameCategoryEnum selectedCategory)
         {
-            int round = 20;
+            int questionsPerRound = 20;
             QuestionsService service = new QuestionsService();
-            CurrentRound.CurrentQuestionList = service.GetNewRoundQuestions(selectedCategory, round);
+            CurrentRound.CurrentQuestionList = service.GetNewRoundQuestions(selectedCategory, questionsPerRound);
 
             CurrentRound.QuestionsCount = CurrentRound.CurrentQuestionList.Count;
         }

@@ -150,7 +150,7 @@ namespace AlraFen
                                   ";ios=" + AppSettings.AppCenterSecretIos,
                                   typeof(Analytics), typeof(Crashes));
 
-                    Dictionary<string, string> NULLevents = new Dictionary<string, string>
+                    Dictionary<string, string> properties = new Dictionary<string, string>
                     {
                         {"IN GetBlogFeedXml", "" },
                         { "NetworkAccess", Connectivity.NetworkAccess.ToString() },
@@ -158,7 +158,7 @@ namespace AlraFen
                         { "DeviceInfoName", DeviceInfo.Name },
                         { "DeviceInfoModel", DeviceInfo.Model }
                     };
-                    Analytics.TrackEvent("ERROR blogPosts ClearBlogNotificationsButton_Click NULL", NULLevents);
+                    Analytics.TrackEvent("ERROR blogPosts ClearBlogNotificationsButton_Click NULL", properties);
                 }
 
                 NotificationAppService.BlogNotifications = new List<string>(); //Clear after removed
@@ -170,7 +170,7 @@ namespace AlraFen
                                   ";ios=" + AppSettings.AppCenterSecretIos,
                                   typeof(Analytics), typeof(Crashes));
 
-                Dictionary<string, string> NULLevents = new Dictionary<string, string>
+                Dictionary<string, string> properties = new Dictionary<string, string>
                 {
                     {"ERROR ClearBlogNotificationsButton_Click", "" },
                     { "ExceptionToString", ex.ToString() },
@@ -179,7 +179,7 @@ namespace AlraFen
                     { "DeviceInfoName", DeviceInfo.Name },
                     { "DeviceInfoModel", DeviceInfo.Model }
                 };
-                Crashes.TrackError(ex, NULLevents);
+                Crashes.TrackError(ex, properties);
             }
 
         }
@@ -196,7 +196,7 @@ namespace AlraFen
                                   ";ios=" + AppSettings.AppCenterSecretIos,
                                   typeof(Analytics), typeof(Crashes));
 
-                Dictionary<string, string> NULLevents = new Dictionary<string, string>
+                Dictionary<string, string> properties = new Dictionary<string, string>
                 {
                     {"ERROR CreateBlogNotificationsButton_Click", "" },
                     { "ExceptionToString", ex.ToString() },
@@ -205,7 +205,7 @@ namespace AlraFen
                     { "DeviceInfoName", DeviceInfo.Name },
                     { "DeviceInfoModel", DeviceInfo.Model }
                 };
-                Crashes.TrackError(ex, NULLevents);
+                Crashes.TrackError(ex, properties);
             }
         }
 

@@ -221,24 +221,24 @@ namespace CyteraTrivia.Services
       // Highest score first, and equal scores put the newest first.
       topScores = topScores.OrderByDescending(ob => ob.Score).ThenByDescending(ob => ob.DateTicksUtc).ToList();
       // Stays at DateTime.MinValue for an unhandled time frame, so no score is filtered out.
-      DateTime timeFrameTicks = new DateTime();
+      DateTime timeFrameStart = new DateTime();
       switch (timeFrame)
       {
         case TimeFrameEnum.Week:
           // Starts from today's UTC midnight, so the window is seven whole days plus today so far.
-          timeFrameTicks = DateTime.UtcNow.Date.AddDays(-7);
+          timeFrameStart = DateTime.UtcNow.Date.AddDays(-7);
           break;
 
         case TimeFrameEnum.Month:
           // Going back Day days lands on the previous month's last day. On the 15th, the cutoff is
           // midnight at the start of the 14th day before, which is that last day, so it is
           // included.
-          timeFrameTicks = DateTime.UtcNow.Date.AddDays(-DateTime.UtcNow.Day);
+          timeFrameStart = DateTime.UtcNow.Date.AddDays(-DateTime.UtcNow.Day);
           break;
 
         case TimeFrameEnum.AllTime:
           // Ten years back stands in for "all time"; older scores are dropped.
-          timeFrameTicks = DateTime.UtcNow.Date.AddYears(-10);
+          timeFrameStart = DateTime.UtcNow.Date.AddYears(-10);
           break;
 
         default:
@@ -246,7 +246,7 @@ namespace CyteraTrivia.Services
       }
 
       // Stored dates are compared as UTC ticks against the cutoff.
-      topScores = topScores.Where(ts => ts.DateTicksUtc >= timeFrameTicks.Ticks).ToList();
+      topScores = topScores.Where(ts => ts.DateTicksUtc >= timeFrameStart.Ticks).ToList();
 
       // The list is trimmed only for a positive count. Zero keeps every filtered score.
       if (numberOfScoresToReturn > 0)

@@ -22,7 +22,7 @@ namespace CyteraTrivia.Services.DisplayPopUpViews
 
             // Created cold and started below; the work is handed to the main thread because view
             // animations must run there.
-            Task fadeOut = new Task(()=>
+            Task fadeIn = new Task(()=>
             {
                 MainThread.BeginInvokeOnMainThread(async () =>
                 {
@@ -38,7 +38,7 @@ namespace CyteraTrivia.Services.DisplayPopUpViews
                 });
             });
 
-            fadeOut.Start();
+            fadeIn.Start();
         }
 
         private void btnNextQuestion_Clicked(object sender, EventArgs e)

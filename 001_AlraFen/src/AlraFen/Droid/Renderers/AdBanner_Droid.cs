@@ -199,25 +199,25 @@ namespace AlraFen.Droid.Renderers
     /// </summary>
     public class MyAdListener : AdListener
     {
-        AdBanner_Droid that;
+        AdBanner_Droid renderer;
 
-        public MyAdListener(AdBanner_Droid t)
+        public MyAdListener(AdBanner_Droid renderer)
         {
-            this.that = t;
+            this.renderer = renderer;
         }
 
         public override void OnAdLoaded()
         {
             base.OnAdLoaded();
 
-            this.that.OnBannerAdLoaded();
+            this.renderer.OnBannerAdLoaded();
         }
 
         public override void OnAdFailedToLoad(int p0)
         {
             base.OnAdFailedToLoad(p0);
 
-            this.that.OnBannerAdFailedToLoad(p0);
+            this.renderer.OnBannerAdFailedToLoad(p0);
         }
 
         public override void OnAdClosed()

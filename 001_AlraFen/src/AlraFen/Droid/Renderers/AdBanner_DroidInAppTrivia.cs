@@ -195,25 +195,25 @@ namespace AlraFen.Droid.Renderers
     /// </summary>
     public class MyAdListenerInAppTrivia : AdListener
     {
-        AdBanner_DroidInAppTrivia that;
+        AdBanner_DroidInAppTrivia renderer;
 
-        public MyAdListenerInAppTrivia(AdBanner_DroidInAppTrivia t)
+        public MyAdListenerInAppTrivia(AdBanner_DroidInAppTrivia renderer)
         {
-            this.that = t;
+            this.renderer = renderer;
         }
 
         public override void OnAdLoaded()
         {
             base.OnAdLoaded();
 
-            this.that.OnBannerAdLoaded();
+            this.renderer.OnBannerAdLoaded();
         }
 
         public override void OnAdFailedToLoad(int p0)
         {
             base.OnAdFailedToLoad(p0);
 
-            this.that.OnBannerAdFailedToLoad(p0);
+            this.renderer.OnBannerAdFailedToLoad(p0);
         }
 
         public override void OnAdClosed()
