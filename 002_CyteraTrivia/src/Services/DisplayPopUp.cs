@@ -1094,7 +1094,7 @@ namespace CyteraTrivia.Services
             var dontShowCheckBox = new CheckBox();
             dontShowCheckBox.CheckedChanged += (s, e) =>
             {
-                SetDontShowAgain((bool)e.Value, popUpType);
+                SetDontShowAgain(e.Value, popUpType);
             };
 
             stackLayout.Children.Add(dontShowCheckBox);
@@ -1121,7 +1121,7 @@ namespace CyteraTrivia.Services
             var dontShowCheckBox = new CheckBox();
             dontShowCheckBox.CheckedChanged += (s, e) =>
             {
-                SetDontShowAgain((bool)e.Value, popUpType);
+                SetDontShowAgain(e.Value, popUpType);
             };
 
             stackLayout.Children.Add(dontShowCheckBox);
@@ -1150,7 +1150,7 @@ namespace CyteraTrivia.Services
                 Margin = new Thickness(0, 10, 0, 0),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HeightRequest = height,
-                CornerRadius = Convert.ToInt32(Math.Floor(Convert.ToDecimal(height / 2))),
+                CornerRadius = height / 2,
                 BorderColor = Color.DarkGray,
                 BorderWidth = 1,
                 BackgroundColor = Color.FromHex("#e8e8e8"),

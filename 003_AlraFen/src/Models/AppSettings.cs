@@ -91,7 +91,7 @@ namespace AlraFen.Models
         /// <summary>
         /// A width of 360 or less counts as small. With the example above, 360 is small.
         /// </summary>
-        public static bool IsSmallScreen { get;  } = ScreenWidth <= 360 ? true : false;
+        public static bool IsSmallScreen { get;  } = ScreenWidth <= 360;
 
         public static bool SuccessfullyConvertedSettingsToAppSettings
         {

@@ -44,7 +44,7 @@ namespace AlraFen.Models
             {
                 // The key is the enum member name plus "MenuItemIsNew", so renaming an enum member
                 // loses its stored flag.
-                Preferences.Set($"{HambergerMenuID.ToString()}MenuItemIsNew", (bool)isNew);
+                Preferences.Set($"{HambergerMenuID}MenuItemIsNew", (bool)isNew);
                 return false;
             }
             else
@@ -63,7 +63,7 @@ namespace AlraFen.Models
                     case HambergerMenuEnum.AskAQuestion:
                         return false;
                     default:
-                        return Preferences.Get($"{(HambergerMenuID).ToString()}MenuItemIsNew", true);
+                        return Preferences.Get($"{HambergerMenuID}MenuItemIsNew", true);
                 }
             }
         }

@@ -1314,7 +1314,7 @@ namespace AlraFen.Services
             {
                 HeightRequest = buttonHeight,
                 Text = buttonText,
-                CornerRadius = Convert.ToInt32(Math.Floor(Convert.ToDecimal(buttonHeight / 2))),
+                CornerRadius = buttonHeight / 2,
                 Margin = new Thickness(0, 10, 0, 0),
                 BorderColor = Color.DarkGray,
                 BorderWidth = 1,
