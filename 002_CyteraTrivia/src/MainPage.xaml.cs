@@ -174,7 +174,7 @@ namespace CyteraTrivia
             // the sequence.
             if (LastTap == null || (DateTime.Now - LastTap.Value).TotalMilliseconds < ToleranceInMs)
             {
-                if (NumberOfTaps == 5)
+                if (NumberOfTaps == NumberOfTapsRequired - 1)
                 {
                     // Resets only after the debug page push completes.
                     await Navigation.PushAsync(new DebugPanelPage(), true);

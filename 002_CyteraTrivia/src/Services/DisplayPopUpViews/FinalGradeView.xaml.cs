@@ -1,3 +1,4 @@
+using CyteraTrivia.Enums;
 using CyteraTrivia.Models;
 using ProfanityFilter.Interfaces;
 using System;
@@ -24,9 +25,9 @@ namespace CyteraTrivia.Services.DisplayPopUpViews
             CurrentRound = currentRound;
             FinalGrade = finalGrade;
             lblCorrectTotal.Text = $"({CurrentRound.CorrectCount}/{CurrentRound.QuestionsCount}) Correct";
-            // GameMode 0 shows the grade as points with one decimal, e.g. 85 gives "85.0"; any
+            // The Speed mode shows the grade as points with one decimal, e.g. 85 gives "85.0"; any
             // other mode treats it as a fraction, so 0.85 gives "85.00 %".
-            lblFinalScore.Text = ((int)CurrentRound.GameMode == 0) ? finalGrade.ToString("###0.0") : finalGrade.ToString("P");
+            lblFinalScore.Text = (CurrentRound.GameMode == GameModeEnum.Speed) ? finalGrade.ToString("###0.0") : finalGrade.ToString("P");
 
             // The frame starts hidden, is shrunk to 0.1 and made transparent before being shown,
             // so it grows and fades in over 200 ms without flashing at full size.
