@@ -65,10 +65,9 @@ namespace AlraFen
             this.entPurchaseId.Text = purchaseInfo;
         }
 
-        async Task<bool> Checkeds()
+        async Task<bool> IsPushEnabledAsync()
         {
-            bool isEnabled = await Push.IsEnabledAsync();
-            return isEnabled;
+            return await Push.IsEnabledAsync();
         }
 
         private async void Checkeds_Clicked(object sender, EventArgs e)

@@ -78,22 +78,15 @@ namespace AlraFen.Models
             var month = importantDate.ToString("MMMM");
             var dayOfMonth = (importantDate.Day).DisplayWithSuffix();
             var year = importantDate.Year.ToString();
-            var dateString = string.Format("{0}, {1} {2}, {3}", day, month, dayOfMonth, year);
-            return dateString;
+            return string.Format("{0}, {1} {2}, {3}", day, month, dayOfMonth, year);
         }
 
         /// <summary>
-        /// Only the MM/dd/yyyy form reaches the result, e.g. "Sent On: 06/20/2024"; the day, month
-        /// and year parts computed first are not used.
+        /// The MM/dd/yyyy form, e.g. "Sent On: 06/20/2024".
         /// </summary>
         public string GetFormatDateSent()
         {
-            var day = this.DeliveredDate.ToString("ddd");
-            var month = this.DeliveredDate.ToString("MMMM");
-            var dayOfMonth = (this.DeliveredDate.Day).DisplayWithSuffix();
-            var year = this.DeliveredDate.Year.ToString();
-            var dateString = $"Sent On: {this.DeliveredDate.ToString("MM/dd/yyyy")}";
-            return dateString;
+            return $"Sent On: {this.DeliveredDate.ToString("MM/dd/yyyy")}";
 
         }
     }

@@ -77,9 +77,7 @@ namespace AlraFen.Notifications
         /// </summary>
         public bool IsItTimeToNotify(int notifyDaysOut)
         {
-
-            var result = (AppSettings.DaysLeft <= notifyDaysOut && AppSettings.FirstTimeUseQuestionsAnswered && ValidHours());
-            return result;
+            return (AppSettings.DaysLeft <= notifyDaysOut && AppSettings.FirstTimeUseQuestionsAnswered && ValidHours());
         }
 
         public bool ValidHours()

@@ -246,8 +246,7 @@ namespace AlraFen.Droid.Helpers
 			intent.AddCategory(notificationNameId + "|" + notificationId + "|" + hoursToPostpone);
 			// Request code is always 1; the category above is what keeps postpone intents for
 			// different notifications apart.
-			var builtIntent = PendingIntent.GetBroadcast(Application.Context, 1, intent, PendingIntentFlags.OneShot);
-			return builtIntent;
+			return PendingIntent.GetBroadcast(Application.Context, 1, intent, PendingIntentFlags.OneShot);
 		}
 
 		public static void CreateFormattedToast(string toastMessage)

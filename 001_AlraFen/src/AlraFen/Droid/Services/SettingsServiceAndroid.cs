@@ -370,10 +370,9 @@ namespace AlraFen.Droid.Services
         public DateTime GetDateTimeProperty(string propertyName)
 
         {
-            ISharedPreferences PreferencesOriginal =
+            ISharedPreferences sharedPreferences =
                                  Android.App.Application.Context.GetSharedPreferences("PREFERENCE_NAME", Android.Content.FileCreationMode.Private);
-            ISharedPreferences Preferences = PreferencesOriginal;
-            string stringDate = Preferences.GetString(propertyName, DateTime.Now.ToString());
+            string stringDate = sharedPreferences.GetString(propertyName, DateTime.Now.ToString());
             DateTime returnDate = DateTime.Now;
             try
             {
@@ -397,7 +396,7 @@ namespace AlraFen.Droid.Services
                     Properties.Add("propertyName", propertyName);
                     // The raw stored text is logged, not the rewritten form above, so the event
                     // shows what is actually on disk.
-                    Properties.Add("Value", PreferencesOriginal.GetString(propertyName, DateTime.Now.ToString()));
+                    Properties.Add("Value", sharedPreferences.GetString(propertyName, DateTime.Now.ToString()));
                     Analytics.TrackEvent("Invalid DateTime String ERROR", Properties);
                     Crashes.TrackError(ex);
                     // After both parses fail, the caller still gets a usable value, the current
