@@ -23,7 +23,7 @@ namespace CyteraTrivia
         {
             // The handler is async void, so an exception thrown after the await is not returned to
             // the caller.
-            await Navigation.PushAsync(new Page1());
+            await Navigation.PushAsync(new FirebasePersonsPage());
 
         }
 

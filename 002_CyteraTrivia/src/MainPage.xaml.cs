@@ -140,7 +140,7 @@ namespace CyteraTrivia
 
         private async void FirebaseButton_Clicked(object sender, EventArgs e)
         {
-            await Navigation.PushAsync(new Page1(), true);
+            await Navigation.PushAsync(new FirebasePersonsPage(), true);
         }
 
         private void ContactDeveloper()

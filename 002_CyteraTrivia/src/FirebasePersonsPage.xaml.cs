@@ -5,14 +5,14 @@ using CyteraTrivia.Models;
 
 namespace CyteraTrivia
 {
-    public partial class Page1 : ContentPage
+    public partial class FirebasePersonsPage : ContentPage
     {
         /// <summary>
         /// Each page instance creates its own service.
         /// </summary>
         private FirebaseService firebaseHelper = new FirebaseService();
 
-        public Page1()
+        public FirebasePersonsPage()
         {
             InitializeComponent();
         }
