@@ -7,7 +7,7 @@ namespace AlraFen
     {
         /// <summary>
         /// Each row of the list shows two photos, so the bound row item must expose
-        /// ColumnOneImageCell and ColumnTwoImageCell, and also ColumnWidth for the photo height.
+        /// ColumnOneImageCell and ColumnTwoImageCell, and also ColumWidth for the photo height.
         /// </summary>
         public DataTemplate LoadDataTemplate()
         {
