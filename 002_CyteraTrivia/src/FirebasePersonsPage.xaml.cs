@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using CyteraTrivia.Services;
 using CyteraTrivia.Models;
@@ -29,16 +30,24 @@ namespace CyteraTrivia
         }
 
       
+        /// <summary>
+        /// The Id field as a number, or null after telling the user it must be one.
+        /// </summary>
+        async Task<int?> ReadId()
+        {
+            if (int.TryParse(txtId.Text, out var id))
+                return id;
+            await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+            return null;
+        }
 
         async void BtnAdd_Clicked(System.Object sender, System.EventArgs e)
         {
             // The Id field must hold a valid integer before adding; otherwise nothing is added.
-            if (!int.TryParse(txtId.Text, out var id))
-            {
-                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+            var id = await ReadId();
+            if (id == null)
                 return;
-            }
-            await firebaseHelper.AddPerson(id, txtName.Text);
+            await firebaseHelper.AddPerson(id.Value, txtName.Text);
             // Fields are cleared only after the add completes, so a failing add leaves the input
             // in place.
             txtId.Text = string.Empty; txtName.Text = string.Empty;
@@ -51,12 +60,10 @@ namespace CyteraTrivia
         {
             // Shows the found person's values in the input fields, leaving them for a later update
             // or delete.
-            if (!int.TryParse(txtId.Text, out var id))
-            {
-                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+            var id = await ReadId();
+            if (id == null)
                 return;
-            }
-            var Person = await firebaseHelper.GetPerson(id);
+            var Person = await firebaseHelper.GetPerson(id.Value);
             if (Person != null)
             {
                 txtId.Text = Person.PersonId.ToString();
@@ -73,12 +80,10 @@ namespace CyteraTrivia
         async void BtnUpdate_Clicked(System.Object sender, System.EventArgs e)
         {
             // The Id field selects which record gets the new name.
-            if (!int.TryParse(txtId.Text, out var id))
-            {
-                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+            var id = await ReadId();
+            if (id == null)
                 return;
-            }
-            await firebaseHelper.UpdatePerson(id, txtName.Text);
+            await firebaseHelper.UpdatePerson(id.Value, txtName.Text);
             txtId.Text = string.Empty; txtName.Text = string.Empty;
             await DisplayAlert("Success", "Person Updated Successfully", "OK");
             var PersonList = await firebaseHelper.GetAllPersons();
@@ -88,12 +93,10 @@ namespace CyteraTrivia
         async void BtnDelete_Clicked(System.Object sender, System.EventArgs e)
         {
             // The fields are not cleared after deleting, unlike after adding or updating.
-            if (!int.TryParse(txtId.Text, out var id))
-            {
-                await DisplayAlert("Error", "Please enter a numeric Id", "OK");
+            var id = await ReadId();
+            if (id == null)
                 return;
-            }
-            await firebaseHelper.DeletePerson(id);
+            await firebaseHelper.DeletePerson(id.Value);
             await DisplayAlert("Success", "Person Deleted Successfully", "OK");
             var PersonList = await firebaseHelper.GetAllPersons();
             lstPersons.ItemsSource = PersonList;
