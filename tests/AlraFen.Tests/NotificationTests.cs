@@ -230,5 +230,16 @@ namespace AlraFen.Tests
             Assert.Contains("== Quiet News (NotificationDetailsPage) ==", screen);
             Assert.Contains("TEMP HTML", screen);
         }
+
+        [Fact]
+        public void APushTappedInTheTrayHandsItsDataToThePushPlugIn()
+        {
+            TestPhone.Start();
+            // the tray's push starts the launcher activity with the message's data as extras
+            Phone.Main.Enqueue(() => Android.App.Application.Context.StartActivity(
+                new Android.Content.Intent(Android.App.Application.Context, typeof(AlraFen.Droid.SplashActivity)).PutExtra("HTML", "<h3>Gates open at 7</h3>")));
+            Do("widgets");
+            Assert.Contains("push notification opened: HTML", System.IO.File.ReadAllText(System.IO.Path.Combine(Phone.Folder, "device.log")));
+        }
     }
 }

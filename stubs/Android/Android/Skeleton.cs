@@ -24,8 +24,6 @@ namespace Android.OS
         public Bundle() { Values = new Dictionary<string, object>(); }
         internal Bundle(Bundle other) { Values = new Dictionary<string, object>(other.Values); }
     }
-
-    public class PersistableBundle : Java.Lang.Object { }
 }
 
 namespace Android.Content
@@ -167,8 +165,6 @@ namespace Android.App
             }
         }
 
-        /// <summary>Called only for persistable activities, which the app has none of; hands on to OnCreate(Bundle).</summary>
-        public virtual void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState) => OnCreate(savedInstanceState);
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }

@@ -17,13 +17,13 @@ namespace AlraFen.Droid
     {
         static readonly string TAG = "X:" + typeof(SplashActivity).Name;
 
-        public override void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState)
+        protected override void OnCreate(Bundle savedInstanceState)
         {
             // Incoming push-notification data is handed to the plugin before the base call, while
             // Intent still holds the launch extras.
             FirebasePushNotificationManager.ProcessIntent(this, Intent, true);
 
-            base.OnCreate(savedInstanceState, persistentState);
+            base.OnCreate(savedInstanceState);
         }
 
         protected override void OnResume()
