@@ -181,6 +181,25 @@ namespace AlraFen.Tests
         }
 
         [Fact]
+        public void AnAdWatchedForAnItemFromTheOptionsMenuOpensTheAddItemPopUp()
+        {
+            TestPhone.Start();
+            OpenPackingList();
+            TestPhone.Do("tap Travel");
+            Android.Gms.Ads.MobileAds.FillForTest = true;
+            AppSettings.AdTestMode = true; // the packing list's ads load only the test ad unit
+            try
+            {
+                TestPhone.Do("tap List Options");
+                Assert.Contains("[Watch A Short Ad To Add A Item]", TestPhone.Do("tap Add Item"));
+                var screen = TestPhone.Do("tap Watch A Short Ad To Add A Item") + TestPhone.WaitFor("Add Packing List Item", 10);
+                Assert.Contains("Add Packing List Item", screen);
+                Assert.DoesNotContain("crash", screen);
+            }
+            finally { Android.Gms.Ads.MobileAds.FillForTest = false; }
+        }
+
+        [Fact]
         public void ThePurchaseOnTheListPageIsNotPaid()
         {
             CrossInAppBilling.RecordPurchaseForTest(null);
